@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BillingSC : ScriptableObject
+{
+
+	///課金システムの有無
+	[SerializeField]
+	public bool isEnable = true;
+}

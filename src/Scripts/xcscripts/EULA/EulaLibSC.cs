@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EulaLibSC : ScriptableObject
+{
+	///EULAシステムの有無
+	[SerializeField]
+	public bool isEnable = true;
+}

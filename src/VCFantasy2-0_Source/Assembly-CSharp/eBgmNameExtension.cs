@@ -1,0 +1,5 @@
+public static class eBgmNameExtension {
+    public static string GetName(this AUDIO.eBgmName _e) {
+        return _e.ToString();
+    }
+}

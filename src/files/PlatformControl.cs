@@ -1,0 +1,77 @@
+using UnityEngine;
+using System;
+
+public class PlatformControl : MonoBehaviour {
+
+    public delegate void ADSDKDelegate(bool result);
+    public ADSDKDelegate sdkCallBack;    
+
+    public static PlatformControl Instance { get; private set; }
+
+    private void Awake()
+    {
+        if (Instance) DestroyImmediate(gameObject);
+        else
+        {
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+
+    public static int GuideValue = -1;
+
+    public AndroidJavaObject GetAndroidObject()
+    {
+        AndroidJavaClass jcActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jodngidiao = jcActivity.GetStatic<AndroidJavaObject>("currentActivity");
+        return jodngidiao;
+    }
+
+    public void SDKCallBack(params object[] args)
+    {
+        if((int)args[0] > 0)
+        {
+            GetAndroidObject().Call("UnityCallAndroid", "INTER");
+        }else if((int)args[0] < 0){
+            GetAndroidObject().Call("UnityCallAndroid", "REWARD");
+        }else{
+            GetAndroidObject().Call("UnityCallAndroid", "NONE");
+        }
+    }
+
+    //安卓调Unity
+    public void AndroidCallUnity(string value)
+    {
+        int result = int.Parse(value);        
+        if (result == 1)
+        {
+            sdkCallBack(true);
+        }
+
+        if (result == 0)
+        {
+            sdkCallBack(false);
+        }
+
+    }
+
+    //苹果调Unity
+    public void IOSCallBack(string value)
+    {
+        int result = int.Parse(value.Split(',')[1]);
+        if (result == 1)
+        {
+            sdkCallBack(true);
+        }
+
+        if (result == 0)
+        {
+            sdkCallBack(false);
+        }
+    }
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
