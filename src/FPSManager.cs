@@ -52,6 +52,7 @@ public class FPSManager : SingletonMonoBehaviour<FPSManager>
         Sync = 1,
         /// <summary>フレームレートを半分の割合にします。</summary>
         HalfSync = 2,
+        EXEC = NonSync, SYNC1_EXEC = Sync, SYNC2_EXEC = HalfSync,    // OriginalGameData.UpdateFpsLow() が使う別名
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ public enum eHardKeyKind
     L_AxisD,
     L_AxisR,
     L_AxisL,
+    AnyKey,
 }
 
 

@@ -1,0 +1,122 @@
+// The Player: does what Unity's player does for this game, and no more. It points the engine stand-in at src/, registers the
+// Shift-JIS code page (Mono in Unity has it), loads the first scene of the build (LogoScene) and runs frames at a fixed step.
+// Input script lines (a file argument, or standard input):
+//   wait N                 run N frames (60 a second)
+//   key NAME [N]           hold a button, key or axis direction (A, B, X, Start, Up, Down, Left, Right, Escape…) for N frames (1)
+//   click PATH             a tap on the object at PATH, through the EventSystem
+//   tap X Y                a finger down and up at screen point X Y
+//   drag X1 Y1 X2 Y2 [N]   a finger moved from one point to another over N frames (10)
+//   text PATH VALUE        types VALUE into the InputField at PATH
+//   dump [PATH]            prints the active objects (under PATH) with their texts
+//   quit                   ends the run
+// With no script the game runs for 20 seconds, long enough to reach the title, and the run ends.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+static class Player
+{
+	static int Main(string[] args)
+	{
+		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		EngineHost.DataPath = FindSrc();
+		Application.persistentDataPath = Environment.GetEnvironmentVariable("PLAYER_DATA") ?? Path.Combine(EngineHost.DataPath, "..", ".playerdata");
+		Directory.CreateDirectory(Application.persistentDataPath);
+		UnityEngine.Random.InitState(0);
+		EngineHost.SceneLoaded = name => Console.WriteLine("[scene] " + name);
+		typeof(LogoScene).Assembly.GetTypes();   // the game's assembly, where the scenes' components are found
+
+		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.IsInputRedirected ? Console.In : null;
+		EngineHost.LoadFirstScene("LogoScene");
+		if (input == null) { Frames(60 * 20); return Finish(); }
+		for (string line; (line = input.ReadLine()) != null && !Application.QuitRequested;)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			switch (w[0])
+			{
+				case "wait": Frames(int.Parse(w[1])); break;
+				case "key":
+					Input.HostHold(w[1], true);
+					Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
+					Input.HostHold(w[1], false);
+					Frames(1);
+					break;
+				case "click":
+					GameObject target = Find(w[1]);
+					if (target == null || !target.activeInHierarchy) { Console.WriteLine("(nothing active at " + w[1] + ")"); break; }
+					EventSystem.HostClick(target);
+					Frames(1);
+					if (EventSystem.HostDropClicks() > 0) Console.WriteLine("(click lost: no EventSystem enabled)");
+					break;
+				case "tap":
+					Input.HostFinger(true, float.Parse(w[1]), float.Parse(w[2]));
+					Frames(1);
+					Input.HostFinger(false, float.Parse(w[1]), float.Parse(w[2]));
+					Frames(1);
+					break;
+				case "drag":
+					float x1 = float.Parse(w[1]), y1 = float.Parse(w[2]), x2 = float.Parse(w[3]), y2 = float.Parse(w[4]);
+					int n = w.Length > 5 ? int.Parse(w[5]) : 10;
+					for (int i = 0; i <= n; i++) { Input.HostFinger(true, x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n); Frames(1); }
+					Input.HostFinger(false, x2, y2);
+					Frames(1);
+					break;
+				case "text":
+					InputField field = Find(w[1])?.GetComponent<InputField>();
+					if (field == null) { Console.WriteLine("(no InputField at " + w[1] + ")"); break; }
+					field.HostType(string.Join(" ", w.Skip(2)));
+					Frames(1);
+					break;
+				case "dump": Dump(w.Length > 1 ? Find(w[1])?.transform : null); break;
+				case "quit": return Finish();
+				default: Console.WriteLine("(unknown command " + w[0] + ")"); break;
+			}
+		}
+		return Finish();
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Application.QuitRequested; i++) EngineHost.RunFrames(1);
+	}
+
+	static int Finish()
+	{
+		EngineHost.Quit();
+		Console.WriteLine("[end] frame " + Time.frameCount + ", " + EngineHost.ExceptionCount + " exception(s)");
+		return EngineHost.ExceptionCount == 0 ? 0 : 1;
+	}
+
+	// an object by its path from a scene root, active or not
+	static GameObject Find(string path)
+	{
+		return EngineHost.Roots().Select(r => r.name == path ? r.transform : path.StartsWith(r.name + "/") ? r.transform.Find(path.Substring(r.name.Length + 1)) : null)
+			.FirstOrDefault(t => t != null)?.gameObject;
+	}
+
+	static void Dump(Transform under)
+	{
+		foreach (GameObject root in under != null ? new[] { under.gameObject } : EngineHost.Roots()) Dump(root.transform, "");
+	}
+	static void Dump(Transform t, string indent)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		string text = t.GetComponent<Text>()?.text;
+		var button = t.GetComponent<Button>();
+		Console.WriteLine(indent + t.name + (button != null ? (button.IsInteractable() ? " [button]" : " [button, off]") : "") + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\""));
+		foreach (Transform c in t) Dump(c, indent + "  ");
+	}
+
+	static string FindSrc()
+	{
+		for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+			if (Directory.Exists(Path.Combine(dir, "src", "Scenes"))) return Path.GetFullPath(Path.Combine(dir, "src"));
+		throw new DirectoryNotFoundException("src/Scenes not found above " + AppContext.BaseDirectory);
+	}
+}

@@ -1,0 +1,25 @@
+// Unity engine stand-in: the sound device. AudioSource keeps its state (clip, volume, mute, loop) and plays for the clip's length; nothing is heard.
+namespace UnityEngine
+{
+	public class AudioListener : Behaviour { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool mute, loop, playOnAwake = true;
+		float m_StartedAt = -1f;
+
+		public bool isPlaying
+		{
+			get { return m_StartedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - m_StartedAt < clip.length); }
+		}
+		public float time { get { return isPlaying ? (Time.realtimeSinceStartup - m_StartedAt) % clip.length : 0f; } }
+		public void Play() { m_StartedAt = Time.realtimeSinceStartup; }
+		public void Stop() { m_StartedAt = -1f; }
+		public void Pause() { m_StartedAt = -1f; }
+		public void PlayOneShot(AudioClip oneShot) { }
+		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
+	}
+}

@@ -1,0 +1,117 @@
+// Unity engine stand-in: the EventSystem. A click that the Player sends to an object's path reaches it here, as a tap on it would:
+// pointer enter, down, up, click and exit go to the handlers on the object and its parents, while an EventSystem is enabled.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler { }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+
+	public class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+		public virtual bool IsActive() { return isActiveAndEnabled; }
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { }
+		public GameObject selectedObject { get; set; }
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton { Left, Right, Middle }
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public Vector2 position { get; set; }
+		public Vector2 pressPosition { get; set; }
+		public Vector2 delta { get; set; }
+		public InputButton button { get; set; }
+		public GameObject pointerPress { get; set; }
+		public GameObject pointerEnter { get; set; }
+		public int pointerId { get; set; }
+	}
+
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+
+	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IBeginDragHandler
+	{
+		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+		[Serializable]
+		public class Entry
+		{
+			public EventTriggerType eventID = EventTriggerType.PointerClick;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+		[SerializeField] List<Entry> m_Delegates = new List<Entry>();
+		public List<Entry> triggers { get { return m_Delegates; } set { m_Delegates = value; } }
+
+		void Execute(EventTriggerType id, BaseEventData data)
+		{
+			foreach (Entry e in m_Delegates.ToArray()) if (e.eventID == id) e.callback.Invoke(data);
+		}
+		public virtual void OnPointerEnter(PointerEventData d) { Execute(EventTriggerType.PointerEnter, d); }
+		public virtual void OnPointerExit(PointerEventData d) { Execute(EventTriggerType.PointerExit, d); }
+		public virtual void OnPointerDown(PointerEventData d) { Execute(EventTriggerType.PointerDown, d); }
+		public virtual void OnPointerUp(PointerEventData d) { Execute(EventTriggerType.PointerUp, d); }
+		public virtual void OnPointerClick(PointerEventData d) { Execute(EventTriggerType.PointerClick, d); }
+		public virtual void OnBeginDrag(PointerEventData d) { Execute(EventTriggerType.BeginDrag, d); }
+	}
+
+	public class EventSystem : UIBehaviour
+	{
+		static readonly List<EventSystem> s_Systems = new List<EventSystem>();
+		static readonly Queue<GameObject> s_Clicks = new Queue<GameObject>();
+		public static EventSystem current { get { return s_Systems.FirstOrDefault(); } set { } }
+
+		protected override void OnEnable() { s_Systems.Add(this); }
+		protected override void OnDisable() { s_Systems.Remove(this); }
+
+		// the Player's side: a tap on an object, handled in the next Update of an enabled EventSystem
+		public static void HostClick(GameObject target) { s_Clicks.Enqueue(target); }
+		public static int HostDropClicks() { int n = s_Clicks.Count; s_Clicks.Clear(); return n; }
+
+		protected virtual void Update()
+		{
+			if (current != this) return;
+			while (s_Clicks.Count > 0)
+			{
+				GameObject go = s_Clicks.Dequeue();
+				if (!go || !go.activeInHierarchy) continue;
+				var data = new PointerEventData(this) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go };
+				Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
+				Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+				Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+				Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+				Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+			}
+		}
+		// the first object up the hierarchy that handles the event gets it, as ExecuteEvents.ExecuteHierarchy does
+		static void Send<T>(GameObject go, Action<T> call) where T : class
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				T[] handlers = t.gameObject.GetComponents<T>().Where(h => (h as Behaviour).isActiveAndEnabled).ToArray();
+				if (handlers.Length == 0) continue;
+				foreach (T h in handlers)
+				{
+					try { call(h); }
+					catch (Exception e) { Engine.LogException(e is System.Reflection.TargetInvocationException ti ? ti.InnerException : e); }
+				}
+				return;
+			}
+		}
+	}
+}

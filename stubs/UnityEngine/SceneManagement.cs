@@ -1,0 +1,77 @@
+// Unity engine stand-in: scene loading. A scene is built from its view file src/Scenes/<name>.txt (Views.cs); a scene with no view
+// gets one object holding the MonoBehaviour of the scene's name. Activation destroys the roots not kept with DontDestroyOnLoad.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get; internal set; }
+		public bool allowSceneActivation { get; set; } = true;
+		public int priority { get; set; }
+		internal string m_Scene;
+		internal int m_Frames;
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single, Additive }
+
+	public struct Scene
+	{
+		public string name { get; internal set; }
+		public bool isLoaded { get { return name != null; } }
+	}
+
+	public static class SceneManager
+	{
+		static readonly List<AsyncOperation> s_Pending = new List<AsyncOperation>();
+		static string s_Active;
+
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		{
+			var op = new AsyncOperation { m_Scene = sceneName };
+			s_Pending.Add(op);
+			return op;
+		}
+		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
+		public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
+
+		// end of each frame: the loading advances, and a load that may activate replaces the scene
+		internal static void ActivatePending()
+		{
+			foreach (AsyncOperation op in s_Pending.ToArray())
+			{
+				op.m_Frames++;
+				op.progress = Math.Min(0.9f, op.m_Frames * 0.3f);
+				if (op.progress < 0.9f || !op.allowSceneActivation) continue;
+				s_Pending.Remove(op);
+				Activate(op.m_Scene);
+				op.progress = 1f;
+				op.isDone = true;
+			}
+		}
+
+		internal static void Activate(string sceneName)
+		{
+			string name = Path.GetFileName(sceneName);
+			foreach (GameObject root in GameObject.Roots)
+				if (root.m_Scene == GameObject.LoadedScene) Engine.DestroyGameObject(root);
+			s_Active = name;
+			Engine.s_LevelLoadTime = Time.time;
+			string view = Path.Combine(EngineHost.DataPath, "Scenes", name + ".txt");
+			if (File.Exists(view)) Views.Build(view, GameObject.LoadedScene);
+			else
+			{
+				var go = new GameObject(name);
+				go.AddComponent(Views.FindType(name));
+			}
+			EngineHost.SceneLoaded?.Invoke(name);
+		}
+	}
+}
