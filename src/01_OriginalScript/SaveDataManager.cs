@@ -242,7 +242,7 @@ where T : SingletonMonoBehaviour<T>
 	/// @param[in]	_dataKind	保存する情報の種類(SDH参照)
 	/// @param[in]	_isAll		すべて削除するかどうか
 	///----------------------------------------------
-	public void DeleteSaveData(int _fileNumber, int _dataKind, bool _isAll)
+	public void DeleteSaveData(int _fileNumber, int _dataKind, bool _isAll = true)
 	{
 		///	すべて削除を行う場合
 		if (_isAll)

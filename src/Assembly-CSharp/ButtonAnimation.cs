@@ -163,7 +163,7 @@ public class ButtonAnimation : ButtonController
         IsFlashEntryed = true;
     }
 
-    public void RemoveFlashManager(bool _isDestroy)
+    public void RemoveFlashManager(bool _isDestroy = false)
     {
         if (!IsFlashEntryed)
         {

@@ -135,7 +135,7 @@ public class LoadingManager : SingletonMonoBehaviour<LoadingManager> {
 	/// </summary>
 	/// <param name="_action"></param>
 	/// <param name="_count">全ての処理数</param>
-	public void SetAction( Func<IEnumerator<float>> _action, int _count )
+	public void SetAction( Func<IEnumerator<float>> _action, int _count = 1 )
 	{
 		action = _action;
 		ProcCount = _count;

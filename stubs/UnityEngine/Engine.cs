@@ -242,6 +242,18 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				if (b.m_OnEnabled && b.m_Started && !b.m_Destroyed && Has(b, message)) Send(b, message);
 		}
+		internal static void Reset()
+		{
+			foreach (GameObject g in GameObject.Roots.ToArray()) DestroyGameObject(g);
+			s_Behaviours.Clear();
+			s_Destroys.Clear();
+			s_Invokes.Clear();
+			s_LevelLoadTime = 0f;
+			s_Exceptions = 0;
+			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.frameCount = 0;
+			Time.timeScale = 1f;
+		}
 		internal static void Broadcast(string message, object arg)
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
@@ -261,5 +273,7 @@ namespace UnityEngine
 		public static GameObject[] Roots() { return GameObject.Roots.ToArray(); }
 		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 		public static void Quit() { Engine.Broadcast("OnApplicationQuit", null); }
+		// for tests: a fresh engine — every object destroyed at once, the queues emptied, Time and the exception count back to zero
+		public static void Reset() { Engine.Reset(); }
 	}
 }

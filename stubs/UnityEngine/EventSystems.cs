@@ -14,6 +14,8 @@ namespace UnityEngine.EventSystems
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
 	public class UIBehaviour : MonoBehaviour
 	{
@@ -41,6 +43,7 @@ namespace UnityEngine.EventSystems
 		public InputButton button { get; set; }
 		public GameObject pointerPress { get; set; }
 		public GameObject pointerEnter { get; set; }
+		public GameObject pointerDrag { get; set; }
 		public int pointerId { get; set; }
 	}
 

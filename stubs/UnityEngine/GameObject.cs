@@ -48,6 +48,7 @@ namespace UnityEngine
 			Engine.RefreshHierarchy(this);
 		}
 		public bool CompareTag(string t) { return tag == t; }
+		internal override void DestroyNow() { Engine.DestroyGameObject(this); }
 
 		// ---- components ----
 		public Component AddComponent(Type type)

@@ -45,7 +45,9 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.m_Scene = GameObject.DontDestroyScene;
+			if (go == null) return;
+			if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+			go.m_Scene = GameObject.DontDestroyScene;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
@@ -87,9 +89,10 @@ namespace UnityEngine
 			return GameObject.AllLive().SelectMany(g => g.m_Components).FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object
+		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType<T>(false); }
+		public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
 		{
-			return GameObject.AllLive().SelectMany(g => g.m_Components).OfType<T>().Where(c => (c as Component).gameObject.activeInHierarchy).ToArray();
+			return GameObject.AllLive().SelectMany(g => g.m_Components).OfType<T>().Where(c => includeInactive || (c as Component).gameObject.activeInHierarchy).ToArray();
 		}
 	}
 

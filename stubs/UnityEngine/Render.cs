@@ -48,6 +48,7 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
 		public Vector3 WorldToScreenPoint(Vector3 w) { Vector3 v = WorldToViewportPoint(w); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 	}
 
 	public static class RectTransformUtility
@@ -102,10 +103,12 @@ namespace UnityEngine
 
 	public static class ScreenCapture
 	{
-		public static void CaptureScreenshot(string filename)
+		public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
+		public static void CaptureScreenshot(string filename, int superSize)
 		{
 			string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);
-			File.WriteAllBytes(path, Png.Blank(Screen.width, Screen.height));
+			int scale = Math.Max(1, superSize);
+			File.WriteAllBytes(path, Png.Blank(Screen.width * scale, Screen.height * scale));
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Unity engine stand-in: Resources.Load reads src/Resources/<path>.* — .bytes/.txt as TextAsset, .png as Texture2D or Sprite,
-// .prefab as a prefab view, .asset as a ScriptableObject (one line: Type(field=value, …)), .wav/.ogg as AudioClip.
+// .prefab as a prefab view, .asset as a ScriptableObject (Type(field=value, …), on one line or over several), .wav/.ogg as AudioClip.
 // Missing art asked for by type (texture, sprite, sound) is a blank placeholder; missing data is null, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ namespace UnityEngine
 			{
 				case ".prefab": asset = Views.Build(file, GameObject.AssetScene).Single(); break;
 				case ".asset":
-					string line = File.ReadAllLines(file).First(l => l.Trim().Length > 0 && !l.StartsWith("#")).Trim();
+					string line = string.Join(" ", File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")));
 					int open = line.IndexOf('(');
 					var so = (Object)Activator.CreateInstance(Views.FindType(open < 0 ? line : line.Substring(0, open)), true);
 					if (open > 0)

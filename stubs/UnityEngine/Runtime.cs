@@ -25,11 +25,15 @@ namespace UnityEngine
 		public static string version = "1.0";
 		public static int targetFrameRate = -1;
 		public static bool isPlaying { get { return true; } }
+		// the device's language: the host's UI culture (the Player or a test may set another)
+		public static SystemLanguage systemLanguage = SystemLanguage.English;   // the stand-in device's language: fixed, so runs repeat
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static event Action quitting;
 		public static bool QuitRequested { get; private set; }
 		public static void Quit() { Debug.Log("Application.Quit"); QuitRequested = true; quitting?.Invoke(); }
 	}
+
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
 	public static class Screen
 	{

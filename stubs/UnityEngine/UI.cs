@@ -140,13 +140,34 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class ScrollRect : UIBehaviour
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		public enum MovementType { Unrestricted, Elastic, Clamped }
 		public RectTransform content;
 		public bool horizontal = true, vertical = true, inertia = true;
 		public MovementType movementType = MovementType.Elastic;
 		public float decelerationRate = 0.135f;
+
+		// a drag moves the content with the pointer, on the axes that scroll
+		Vector2 m_PointerStartPosition, m_ContentStartPosition;
+		bool m_Dragging;
+		public virtual void OnBeginDrag(PointerEventData eventData)
+		{
+			if (eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
+			m_PointerStartPosition = eventData.position;
+			m_ContentStartPosition = content.anchoredPosition;
+			m_Dragging = true;
+		}
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
+			Vector2 pos = m_ContentStartPosition + (eventData.position - m_PointerStartPosition);
+			content.anchoredPosition = new Vector2(horizontal ? pos.x : content.anchoredPosition.x, vertical ? pos.y : content.anchoredPosition.y);
+		}
+		public virtual void OnEndDrag(PointerEventData eventData)
+		{
+			if (eventData.button == PointerEventData.InputButton.Left) m_Dragging = false;
+		}
 	}
 
 	public class InputField : Selectable
@@ -175,7 +196,11 @@ namespace UnityEngine.UI
 		public void HostType(string value) { text = value; m_OnEndEdit.Invoke(m_Text); }
 	}
 
-	public abstract class LayoutGroup : UIBehaviour { }
+	public abstract class LayoutGroup : UIBehaviour
+	{
+		public RectOffset padding = new RectOffset();
+		public TextAnchor childAlignment;
+	}
 
 	public class GridLayoutGroup : LayoutGroup
 	{

@@ -82,14 +82,16 @@ namespace UnityEngine
 				else if (s.target is GameObject g2 && s.member == "tag") g2.tag = s.value;
 				else Serialization.SetMember(s.target, s.member, s.value, (p, t) => Resolve(p == "." ? s.path : p, t, objects, file));
 			}
+			// a root canvas (no canvas above it) covers the screen
+			foreach (GameObject g in objects.Values)
+				if (g.GetComponent<Canvas>() != null && !IsUnderCanvas(g.transform.parent))
+				{
+					var rt = (RectTransform)g.transform;
+					rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+					rt.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+				}
 			foreach (GameObject r in roots)
 			{
-				if (r.GetComponent<Canvas>() != null)
-				{
-					var rt = (RectTransform)r.transform;
-					rt.sizeDelta = new Vector2(Screen.width, Screen.height);
-					rt.localPosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-				}
 				r.m_Scene = scene;
 				if (scene != GameObject.AssetScene) GameObject.AddRoot(r);
 			}
@@ -129,6 +131,7 @@ namespace UnityEngine
 			if (asset != null) return asset;
 			throw new ArgumentException(file + ": no " + type.Name + " at " + path);
 		}
+		static bool IsUnderCanvas(Transform t) { return t != null && (t.GetComponent<Canvas>() != null || IsUnderCanvas(t.parent)); }
 		internal static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
 	}
 }

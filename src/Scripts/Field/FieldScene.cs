@@ -148,7 +148,7 @@ public class FieldScene : BaseScene
     [Header("----- Pad ------")]
     [SerializeField]
     [Tooltip("パッドを制御しているオブジェクトをアタッチしてください。\n※PadControllerクラスが設定されている必要があります。")]
-    private NGUIPadController padCtrl;
+    private PadController padCtrl;
     [SerializeField]
     private Sprite[] PadChangeSprite;                       // パッドチェンジボタンの画像
     [SerializeField]
@@ -218,7 +218,7 @@ public class FieldScene : BaseScene
     public Transform GuideParent { get { return guideParent; } private set { guideParent = value; } }
     public GameObject GuidePregab { get { return guidePregab; } private set { guidePregab = value; } }
     public GameObject EmotionPrefab { get { return emotionPrefab; } private set { emotionPrefab = value; } }
-    public NGUIPadController PadCtrl { get { return padCtrl; } private set { padCtrl = value; } }
+    public PadController PadCtrl { get { return padCtrl; } private set { padCtrl = value; } }
     public float MapChangeAfterWait { get { return mapChangeAfterWait; } set { mapChangeAfterWait = value; } }
 
     private UIManager ui

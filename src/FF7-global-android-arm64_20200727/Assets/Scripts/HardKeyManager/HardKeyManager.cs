@@ -1014,7 +1014,7 @@ public class HardKeyManager : SingletonMonoBehaviour<HardKeyManager>
         return IsGroupImageSelect;
     }
 
-    public void SetGroupImageSelect(bool _isActive)
+    public void SetGroupImageSelect(bool _isActive = true)
     {
         if (!IsCheckEnable())
         {

@@ -511,7 +511,7 @@ public class UIManager : SingletonMonoBehaviour< UIManager > {
     return ButtonUniquType;
   }
 
-  public bool IsButtonEventUnique( UserUI.eButtonUniquType _e, bool _isInit, bool _isAfterInit ) {
+  public bool IsButtonEventUnique( UserUI.eButtonUniquType _e, bool _isInit = false, bool _isAfterInit = true ) {
     if ( !IsInputUnique ) {
       return false;
     }

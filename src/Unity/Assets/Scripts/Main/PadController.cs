@@ -919,7 +919,7 @@ public class PadController : MonoBehaviour
 		return true;
 	}
 
-	private void
+	public void
 		SetPadAlpha(float _value)
 	{
 		Util.SetSpriteAlpha(this.GetPadPartsGameObject(PadPartsName.Confirm), _value);
@@ -1078,6 +1078,41 @@ public class PadController : MonoBehaviour
 		IsActive()
 	{
 		return this.PadObject.activeSelf;
+	}
+
+	// イベント中はパッドを離した状態にする
+	public void
+		EventSetting()
+	{
+		this.InitPadActionFlag();
+		this.PadTouchIndex = -1;
+		this.PadPrevEnableParts = PadPartsName.None;
+		this.DoEnable(false, false);
+	}
+
+	// マップ切り替え後、触れっぱなしのパッドを選択していない状態にする
+	public void
+		MapChangeWaitSetting()
+	{
+		this.InitPadActionFlag();
+		this.ChangeImagePrevActionEquals(PadPartsName.None);
+	}
+
+	// パッド画像の透明度を設定する
+	public void
+		SetPadImageAlpha(float _value)
+	{
+		this.SetPadAlpha(_value);
+	}
+
+	// イベントの判定用：触れているパッドの部位（PadPartsName の番号）、触れていなければ None
+	public int
+		GetPadEventAction()
+	{
+		if(this.PadTouchIndex < 0)
+			return (int)PadPartsName.None;
+
+		return (int)this.PadPrevEnableParts;
 	}
 	public void
 		Run(BaseScene _m)
