@@ -6,7 +6,8 @@
 //   click PATH             a tap on the object at PATH, through the EventSystem
 //   tap X Y                a finger down and up at screen point X Y
 //   drag X1 Y1 X2 Y2 [N]   a finger moved from one point to another over N frames (10)
-//   text PATH VALUE        types VALUE into the InputField at PATH
+//   text PATH VALUE        types VALUE into the InputField at PATH (the keyboard stays open)
+//   submit PATH            closes the keyboard of the InputField at PATH (its end of edit)
 //   dump [PATH]            prints the active objects (under PATH) with their texts
 //   quit                   ends the run
 // With no script the game runs for 20 seconds, long enough to reach the title, and the run ends.
@@ -32,11 +33,12 @@ static class Player
 
 		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.IsInputRedirected ? Console.In : null;
 		EngineHost.LoadFirstScene("LogoScene");
-		if (input == null) { Frames(60 * 20); return Finish(); }
-		for (string line; (line = input.ReadLine()) != null && !Application.QuitRequested;)
+		int commands = 0;
+		for (string line; input != null && (line = input.ReadLine()) != null && !Application.QuitRequested;)
 		{
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			commands++;
 			Console.WriteLine("> " + line.Trim());
 			switch (w[0])
 			{
@@ -68,9 +70,11 @@ static class Player
 					Frames(1);
 					break;
 				case "text":
+				case "submit":
 					InputField field = Find(w[1])?.GetComponent<InputField>();
 					if (field == null) { Console.WriteLine("(no InputField at " + w[1] + ")"); break; }
-					field.HostType(string.Join(" ", w.Skip(2)));
+					if (w[0] == "text") field.HostType(string.Join(" ", w.Skip(2)));
+					else field.HostSubmit();
 					Frames(1);
 					break;
 				case "dump": Dump(w.Length > 1 ? Find(w[1])?.transform : null); break;
@@ -78,6 +82,7 @@ static class Player
 				default: Console.WriteLine("(unknown command " + w[0] + ")"); break;
 			}
 		}
+		if (commands == 0) Frames(60 * 20);
 		return Finish();
 	}
 

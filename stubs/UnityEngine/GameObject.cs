@@ -106,13 +106,14 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// this object and those under it, depth first; inactive branches only when asked
+		// this object and those under it, depth first; branches switched off below it only when asked
+		// (the object searched from counts whatever its own state, as the game's scripts rely on)
 		internal IEnumerable<GameObject> Walk(bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy) yield break;
 			yield return this;
 			foreach (Transform child in transform.m_Children.ToArray())
-				foreach (GameObject g in child.gameObject.Walk(includeInactive)) yield return g;
+				if (includeInactive || child.gameObject.m_ActiveSelf)
+					foreach (GameObject g in child.gameObject.Walk(includeInactive)) yield return g;
 		}
 
 		// ---- finding ----

@@ -108,7 +108,7 @@ namespace UnityEngine
 		};
 		static bool s_Finger, s_FingerPrev, s_FingerNext;
 		static Vector2 s_FingerPos, s_FingerPrevPos, s_FingerNextPos;
-		public static string[] JoystickNames = new string[0];
+		public static string[] JoystickNames = { "Gamepad" };   // the stand-in device has a gamepad: the hard keys the Player presses
 
 		// ---- the host's side ----
 		public static void HostHold(string name, bool held) { if (held) s_Next.Add(name); else s_Next.Remove(name); }

@@ -192,8 +192,9 @@ namespace UnityEngine.UI
 				m_OnValueChanged.Invoke(v);
 			}
 		}
-		// the Player's side: typing a text and closing the keyboard
-		public void HostType(string value) { text = value; m_OnEndEdit.Invoke(m_Text); }
+		// the Player's side: typing a text, and closing the keyboard
+		public void HostType(string value) { text = value; }
+		public void HostSubmit() { m_OnEndEdit.Invoke(m_Text); }
 	}
 
 	public abstract class LayoutGroup : UIBehaviour

@@ -175,8 +175,7 @@ public class TitleScene : BaseScene
 					isEx[IS_NEW_GAME_CHECK_AGAIN] = false;
 					hardKey.SetGroup( eHardKeyButtonKind.Title_NewGameCheck, 0, false, true, true );
 				}else{
-					dt.dataName[(int)eUserDataNumber.None] = NameField.text;
-					LoadData();
+					InitNameInput();
 				}
 				break;
 			
@@ -244,6 +243,8 @@ public class TitleScene : BaseScene
 					Debug.LogError("EXIT=======");
 					PlatformControl.Instance.SDKCallBack((int)PlatformControl.enumPoint.exit);
 					Debug.LogError("END=======");
+					exData[I_TURN_STATE] = (int)ETitleTurnState.ExitCheck;
+					ui.SetUIActive( UserUI.eUIKind.Canvas_Title_ExitCheck, true );
 				}
 			break;
 		}
