@@ -19,20 +19,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-static class Player
+public static class Player
 {
-	static int Main(string[] args)
+	public static int Main(string[] args)
 	{
-		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-		EngineHost.DataPath = FindSrc();
-		Application.persistentDataPath = Environment.GetEnvironmentVariable("PLAYER_DATA") ?? Path.Combine(EngineHost.DataPath, "..", ".playerdata");
-		Directory.CreateDirectory(Application.persistentDataPath);
-		UnityEngine.Random.InitState(0);
-		EngineHost.SceneLoaded = name => Console.WriteLine("[scene] " + name);
-		typeof(LogoScene).Assembly.GetTypes();   // the game's assembly, where the scenes' components are found
-
+		Boot(Environment.GetEnvironmentVariable("PLAYER_DATA"));
 		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.IsInputRedirected ? Console.In : null;
-		EngineHost.LoadFirstScene("LogoScene");
 		int commands = 0;
 		for (string line; input != null && (line = input.ReadLine()) != null && !Application.QuitRequested;)
 		{
@@ -40,50 +32,73 @@ static class Player
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
 			commands++;
 			Console.WriteLine("> " + line.Trim());
-			switch (w[0])
-			{
-				case "wait": Frames(int.Parse(w[1])); break;
-				case "key":
-					Input.HostHold(w[1], true);
-					Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
-					Input.HostHold(w[1], false);
-					Frames(1);
-					break;
-				case "click":
-					GameObject target = Find(w[1]);
-					if (target == null || !target.activeInHierarchy) { Console.WriteLine("(nothing active at " + w[1] + ")"); break; }
-					EventSystem.HostClick(target);
-					Frames(1);
-					if (EventSystem.HostDropClicks() > 0) Console.WriteLine("(click lost: no EventSystem enabled)");
-					break;
-				case "tap":
-					Input.HostFinger(true, float.Parse(w[1]), float.Parse(w[2]));
-					Frames(1);
-					Input.HostFinger(false, float.Parse(w[1]), float.Parse(w[2]));
-					Frames(1);
-					break;
-				case "drag":
-					float x1 = float.Parse(w[1]), y1 = float.Parse(w[2]), x2 = float.Parse(w[3]), y2 = float.Parse(w[4]);
-					int n = w.Length > 5 ? int.Parse(w[5]) : 10;
-					for (int i = 0; i <= n; i++) { Input.HostFinger(true, x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n); Frames(1); }
-					Input.HostFinger(false, x2, y2);
-					Frames(1);
-					break;
-				case "text":
-				case "submit":
-					InputField field = Find(w[1])?.GetComponent<InputField>();
-					if (field == null) { Console.WriteLine("(no InputField at " + w[1] + ")"); break; }
-					if (w[0] == "text") field.HostType(string.Join(" ", w.Skip(2)));
-					else field.HostSubmit();
-					Frames(1);
-					break;
-				case "dump": Dump(w.Length > 1 ? Find(w[1])?.transform : null); break;
-				case "quit": return Finish();
-				default: Console.WriteLine("(unknown command " + w[0] + ")"); break;
-			}
+			if (!Command(w)) break;
 		}
 		if (commands == 0) Frames(60 * 20);
-		return Finish();
+		EngineHost.Quit();
+		Console.WriteLine("[end] frame " + Time.frameCount + ", " + EngineHost.ExceptionCount + " exception(s)");
+		return EngineHost.ExceptionCount == 0 ? 0 : 1;
+	}
+
+	// what Unity's player does at launch: the engine pointed at src/, the save folder, the first scene of the build
+	public static void Boot(string saveFolder)
+	{
+		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		EngineHost.Reset();
+		EngineHost.DataPath = FindSrc();
+		Application.persistentDataPath = saveFolder ?? Path.Combine(EngineHost.DataPath, "..", ".playerdata");
+		Directory.CreateDirectory(Application.persistentDataPath);
+		UnityEngine.Random.InitState(0);
+		EngineHost.SceneLoaded = name => Console.WriteLine("[scene] " + name);
+		typeof(LogoScene).Assembly.GetTypes();   // the game's assembly, where the scenes' components are found
+		EngineHost.LoadFirstScene("LogoScene");
+	}
+
+	// one line of an input script; false ends the run
+	public static bool Command(params string[] w)
+	{
+		switch (w[0])
+		{
+			case "wait": Frames(int.Parse(w[1])); break;
+			case "key":
+				Input.HostHold(w[1], true);
+				Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
+				Input.HostHold(w[1], false);
+				Frames(1);
+				break;
+			case "click":
+				GameObject target = Find(w[1]);
+				if (target == null || !target.activeInHierarchy) { Console.WriteLine("(nothing active at " + w[1] + ")"); break; }
+				EventSystem.HostClick(target);
+				Frames(1);
+				if (EventSystem.HostDropClicks() > 0) Console.WriteLine("(click lost: no EventSystem enabled)");
+				break;
+			case "tap":
+				Input.HostFinger(true, float.Parse(w[1]), float.Parse(w[2]));
+				Frames(1);
+				Input.HostFinger(false, float.Parse(w[1]), float.Parse(w[2]));
+				Frames(1);
+				break;
+			case "drag":
+				float x1 = float.Parse(w[1]), y1 = float.Parse(w[2]), x2 = float.Parse(w[3]), y2 = float.Parse(w[4]);
+				int n = w.Length > 5 ? int.Parse(w[5]) : 10;
+				for (int i = 0; i <= n; i++) { Input.HostFinger(true, x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n); Frames(1); }
+				Input.HostFinger(false, x2, y2);
+				Frames(1);
+				break;
+			case "text":
+			case "submit":
+				InputField field = Find(w[1])?.GetComponent<InputField>();
+				if (field == null) { Console.WriteLine("(no InputField at " + w[1] + ")"); break; }
+				if (w[0] == "text") field.HostType(string.Join(" ", w.Skip(2)));
+				else field.HostSubmit();
+				Frames(1);
+				break;
+			case "dump": Dump(w.Length > 1 ? Find(w[1])?.transform : null); break;
+			case "quit": return false;
+			default: Console.WriteLine("(unknown command " + w[0] + ")"); break;
+		}
+		return !Application.QuitRequested;
 	}
 
 	static void Frames(int count)
@@ -91,15 +106,8 @@ static class Player
 		for (int i = 0; i < count && !Application.QuitRequested; i++) EngineHost.RunFrames(1);
 	}
 
-	static int Finish()
-	{
-		EngineHost.Quit();
-		Console.WriteLine("[end] frame " + Time.frameCount + ", " + EngineHost.ExceptionCount + " exception(s)");
-		return EngineHost.ExceptionCount == 0 ? 0 : 1;
-	}
-
 	// an object by its path from a scene root, active or not
-	static GameObject Find(string path)
+	public static GameObject Find(string path)
 	{
 		return EngineHost.Roots().Select(r => r.name == path ? r.transform : path.StartsWith(r.name + "/") ? r.transform.Find(path.Substring(r.name.Length + 1)) : null)
 			.FirstOrDefault(t => t != null)?.gameObject;

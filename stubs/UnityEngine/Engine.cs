@@ -253,6 +253,11 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
+			Input.Reset();
+			SceneManagement.SceneManager.Reset();
+			EventSystems.EventSystem.HostDropClicks();
+			Application.QuitRequested = false;
+			PlayerPrefs.Reload();
 		}
 		internal static void Broadcast(string message, object arg)
 		{

@@ -28,9 +28,8 @@ namespace UnityEngine
 		// the device's language: the host's UI culture (the Player or a test may set another)
 		public static SystemLanguage systemLanguage = SystemLanguage.English;   // the stand-in device's language: fixed, so runs repeat
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static event Action quitting;
-		public static bool QuitRequested { get; private set; }
-		public static void Quit() { Debug.Log("Application.Quit"); QuitRequested = true; quitting?.Invoke(); }
+		public static bool QuitRequested { get; internal set; }
+		public static void Quit() { Debug.Log("Application.Quit"); QuitRequested = true; }
 	}
 
 	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
@@ -113,6 +112,7 @@ namespace UnityEngine
 		// ---- the host's side ----
 		public static void HostHold(string name, bool held) { if (held) s_Next.Add(name); else s_Next.Remove(name); }
 		public static void HostFinger(bool down, float x, float y) { s_FingerNext = down; s_FingerNextPos = new Vector2(x, y); }
+		internal static void Reset() { s_Held.Clear(); s_Prev.Clear(); s_Next.Clear(); s_Finger = s_FingerPrev = s_FingerNext = false; }
 		internal static void BeginFrame()
 		{
 			s_Prev.Clear(); s_Prev.UnionWith(s_Held);

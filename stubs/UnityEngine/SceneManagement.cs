@@ -42,6 +42,8 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
 		public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
 
+		internal static void Reset() { s_Pending.Clear(); s_Active = null; }
+
 		// end of each frame: the loading advances, and a load that may activate replaces the scene
 		internal static void ActivatePending()
 		{
