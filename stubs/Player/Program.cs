@@ -120,7 +120,7 @@ public static class Player
 	static void Dump(Transform t, string indent)
 	{
 		if (!t.gameObject.activeInHierarchy) return;
-		string text = t.GetComponent<Text>()?.text;
+		string text = t.GetComponent<Text>()?.text ?? t.GetComponent<InputField>()?.text;
 		var button = t.GetComponent<Button>();
 		Console.WriteLine(indent + t.name + (button != null ? (button.IsInteractable() ? " [button]" : " [button, off]") : "") + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\""));
 		foreach (Transform c in t) Dump(c, indent + "  ");
