@@ -20,7 +20,7 @@ public class BootTests
 		Assert.Equal("Alan", dt.charStr[0, 0]);
 		Assert.Equal("Potion", dt.itemStr[0, 0]);
 		Assert.Equal("Slime", dt.enemyStr[0, 0]);
-		Assert.Equal("village", dt.mapStr[0, 0]);
+		Assert.Equal("village", dt.mapStr[1, 0]);
 		Assert.True(dt.IsInitPlayUser());
 		Assert.Equal(0, EngineHost.ExceptionCount);
 	}

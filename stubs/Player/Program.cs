@@ -6,9 +6,12 @@
 //   click PATH             a tap on the object at PATH, through the EventSystem
 //   tap X Y                a finger down and up at screen point X Y
 //   drag X1 Y1 X2 Y2 [N]   a finger moved from one point to another over N frames (10)
+//   slide PATH DX DY [N]   a finger put down on the object at PATH (through the EventSystem), moved by DX DY over N frames (10), lifted
 //   text PATH VALUE        types VALUE into the InputField at PATH (the keyboard stays open)
 //   submit PATH            closes the keyboard of the InputField at PATH (its end of edit)
-//   dump [PATH]            prints the active objects (under PATH) with their texts
+//   dump [PATH]            prints the active objects (under PATH) with their texts, scales, tints, the music playing, sprites
+//                          and where they stand
+//   gamepad off            a device without a gamepad (first in a script, before the game looks for one: its hard keys stay off)
 //   quit                   ends the run
 // With no script the game runs for 20 seconds, long enough to reach the title, and the run ends.
 using System;
@@ -49,6 +52,7 @@ public static class Player
 		Application.persistentDataPath = saveFolder ?? Path.Combine(EngineHost.DataPath, "..", ".playerdata");
 		Directory.CreateDirectory(Application.persistentDataPath);
 		UnityEngine.Random.InitState(0);
+		Input.JoystickNames = new[] { "Gamepad" };
 		EngineHost.SceneLoaded = name => Console.WriteLine("[scene] " + name);
 		typeof(LogoScene).Assembly.GetTypes();   // the game's assembly, where the scenes' components are found
 		EngineHost.LoadFirstScene("LogoScene");
@@ -86,6 +90,18 @@ public static class Player
 				Input.HostFinger(false, x2, y2);
 				Frames(1);
 				break;
+			case "slide":
+				GameObject held = Find(w[1]);
+				if (held == null || !held.activeInHierarchy) { Console.WriteLine("(nothing active at " + w[1] + ")"); break; }
+				float sx = held.transform.position.x, sy = held.transform.position.y, dx = float.Parse(w[2]), dy = float.Parse(w[3]);
+				int steps = w.Length > 4 ? int.Parse(w[4]) : 10;
+				EventSystem.HostPress(held, true);
+				for (int i = 0; i <= steps; i++) { Input.HostFinger(true, sx + dx * i / steps, sy + dy * i / steps); Frames(1); }
+				EventSystem.HostPress(held, false);
+				Input.HostFinger(false, sx + dx, sy + dy);
+				Frames(1);
+				if (EventSystem.HostDropClicks() > 0) Console.WriteLine("(press lost: no EventSystem enabled)");
+				break;
 			case "text":
 			case "submit":
 				InputField field = Find(w[1])?.GetComponent<InputField>();
@@ -95,6 +111,7 @@ public static class Player
 				Frames(1);
 				break;
 			case "dump": Dump(w.Length > 1 ? Find(w[1])?.transform : null); break;
+			case "gamepad": Input.JoystickNames = w.Length > 1 && w[1] == "off" ? new string[0] : new[] { "Gamepad" }; break;
 			case "quit": return false;
 			default: Console.WriteLine("(unknown command " + w[0] + ")"); break;
 		}
@@ -122,9 +139,31 @@ public static class Player
 		if (!t.gameObject.activeInHierarchy) return;
 		string text = t.GetComponent<Text>()?.text ?? t.GetComponent<InputField>()?.text;
 		var button = t.GetComponent<Button>();
-		Console.WriteLine(indent + t.name + (button != null ? (button.IsInteractable() ? " [button]" : " [button, off]") : "") + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\""));
+		Console.WriteLine(indent + t.name + (button != null ? (button.IsInteractable() ? " [button]" : " [button, off]") : "") + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\"") + State(t));
 		foreach (Transform c in t) Dump(c, indent + "  ");
 	}
+
+	// what a person sees besides the text: a button grown by its selection, an image tinted by a flash, a slider's knob, the music that plays
+	static string State(Transform t)
+	{
+		string s = "";
+		if (Mathf.Abs(t.localScale.x) != 1f) s += " (scale " + Mathf.Abs(t.localScale.x).ToString("0.##") + ")";
+		Image image = t.GetComponent<Image>();
+		if (image != null && !image.enabled) s += " (image off)";
+		else if (image != null && image.color != Color.white) s += " (color " + image.color.r.ToString("0.##") + " " + image.color.g.ToString("0.##") + " " + image.color.b.ToString("0.##") + " " + image.color.a.ToString("0.##") + ")";
+		if (image != null && image.enabled && image.sprite != null && image.color.a > 0f && image.sprite.name.Length > 0) s += " (sprite " + image.sprite.name + ")";
+		Slider slider = t.GetComponent<Slider>();
+		if (slider != null) s += " (value " + slider.value.ToString("0.##") + ")";
+		foreach (AudioSource a in t.GetComponents<AudioSource>())
+			if (a.isPlaying) s += " (playing " + a.clip.name + ", volume " + a.volume.ToString("0.##") + (a.mute ? ", muted" : "") + ")";
+		// on the map: the sprite shown and where it stands, where the camera looks
+		SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
+		if (sprite != null && sprite.sprite != null && sprite.color.a > 0f) s += " (sprite " + sprite.sprite.name + " at " + At(t) + ")";
+		if (t.GetComponent<Camera>() != null) s += " (at " + At(t) + ")";
+		return s;
+	}
+
+	static string At(Transform t) { return t.position.x.ToString("0.##") + " " + t.position.y.ToString("0.##"); }
 
 	static string FindSrc()
 	{

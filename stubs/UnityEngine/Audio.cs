@@ -1,4 +1,5 @@
-// Unity engine stand-in: the sound device. AudioSource keeps its state (clip, volume, mute, loop) and plays for the clip's length; nothing is heard.
+// Unity engine stand-in: the sound device. AudioSource keeps its state (clip, volume, mute, loop) and plays for the clip's length; nothing is
+// heard: what starts and stops is printed ("[sound] play bgm_title", "[sound] stop bgm_title", "[sound] se_decide", "(muted)").
 namespace UnityEngine
 {
 	public class AudioListener : Behaviour { }
@@ -16,10 +17,13 @@ namespace UnityEngine
 			get { return m_StartedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - m_StartedAt < clip.length); }
 		}
 		public float time { get { return isPlaying ? (Time.realtimeSinceStartup - m_StartedAt) % clip.length : 0f; } }
-		public void Play() { m_StartedAt = Time.realtimeSinceStartup; }
-		public void Stop() { m_StartedAt = -1f; }
+		public void Play() { m_StartedAt = Time.realtimeSinceStartup; Print("play " + ClipName(clip)); }
+		public void Stop() { if (isPlaying) Print("stop " + ClipName(clip)); m_StartedAt = -1f; }
 		public void Pause() { m_StartedAt = -1f; }
-		public void PlayOneShot(AudioClip oneShot) { }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
+		public void PlayOneShot(AudioClip oneShot) { Print(ClipName(oneShot)); }
+		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Print(ClipName(oneShot)); }
+
+		void Print(string what) { Debug.Log("[sound] " + what + (mute ? " (muted)" : "")); }
+		static string ClipName(AudioClip c) { return c != null ? c.name : "(no clip)"; }
 	}
 }

@@ -214,9 +214,10 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += dt;
 
-			foreach (MonoBehaviour b in s_Behaviours.ToArray())
+			// Start on every script waiting for it, before any Update: also on one whose object an earlier Start of this pass deactivated
+			foreach (MonoBehaviour b in s_Behaviours.Where(x => x.m_OnEnabled && !x.m_Started).ToArray())
 			{
-				if (!b.m_OnEnabled || b.m_Started || b.m_Destroyed) continue;
+				if (b.m_Started || b.m_Destroyed) continue;
 				b.m_Started = true;
 				if (Send(b, "Start") is IEnumerator e) b.StartCoroutine(e);
 			}
@@ -258,6 +259,7 @@ namespace UnityEngine
 			EventSystems.EventSystem.HostDropClicks();
 			Application.QuitRequested = false;
 			PlayerPrefs.Reload();
+			Resources.Reset();
 		}
 		internal static void Broadcast(string message, object arg)
 		{

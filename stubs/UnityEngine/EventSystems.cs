@@ -1,5 +1,6 @@
 // Unity engine stand-in: the EventSystem. A click that the Player sends to an object's path reaches it here, as a tap on it would:
-// pointer enter, down, up, click and exit go to the handlers on the object and its parents, while an EventSystem is enabled.
+// pointer enter, down, up, click and exit go to the handlers on the object and its parents, while an EventSystem is enabled. A press
+// (a finger held on the object, then lifted) sends enter and down, later up and exit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,6 +78,7 @@ namespace UnityEngine.EventSystems
 	{
 		static readonly List<EventSystem> s_Systems = new List<EventSystem>();
 		static readonly Queue<GameObject> s_Clicks = new Queue<GameObject>();
+		static readonly Queue<(GameObject go, bool down)> s_Presses = new Queue<(GameObject, bool)>();
 		public static EventSystem current { get { return s_Systems.FirstOrDefault(); } set { } }
 
 		protected override void OnEnable() { s_Systems.Add(this); }
@@ -84,7 +86,9 @@ namespace UnityEngine.EventSystems
 
 		// the Player's side: a tap on an object, handled in the next Update of an enabled EventSystem
 		public static void HostClick(GameObject target) { s_Clicks.Enqueue(target); }
-		public static int HostDropClicks() { int n = s_Clicks.Count; s_Clicks.Clear(); return n; }
+		public static int HostDropClicks() { int n = s_Clicks.Count + s_Presses.Count; s_Clicks.Clear(); s_Presses.Clear(); return n; }
+		// a finger put down on an object (down) or lifted from it
+		public static void HostPress(GameObject target, bool down) { s_Presses.Enqueue((target, down)); }
 
 		protected virtual void Update()
 		{
@@ -99,6 +103,22 @@ namespace UnityEngine.EventSystems
 				Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
 				Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
 				Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+			}
+			while (s_Presses.Count > 0)
+			{
+				var (go, down) = s_Presses.Dequeue();
+				if (!go || !go.activeInHierarchy) continue;
+				var data = new PointerEventData(this) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go };
+				if (down)
+				{
+					Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
+					Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+				}
+				else
+				{
+					Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+					Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+				}
 			}
 		}
 		// the first object up the hierarchy that handles the event gets it, as ExecuteEvents.ExecuteHierarchy does

@@ -73,6 +73,9 @@ namespace UnityEngine
 			return s_Cache[key] = asset;
 		}
 
+		// a new start of the app loads the assets anew (a ScriptableObject changed at run time keeps its change until then)
+		internal static void Reset() { s_Cache.Clear(); }
+
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 	}
 }

@@ -18,14 +18,19 @@ namespace UnityEngine
 		{
 			for (int pass = 0; pass < 2; pass++)
 			{
-				if (s_Types == null || pass == 1) s_Types = ScanTypes();   // the second pass sees assemblies loaded since
+				if (s_Types == null || pass == 1) s_Types = ScanTypes(pass == 1);   // the second pass sees assemblies loaded since, and those they use
 				if (s_Types.TryGetValue(name, out Type type)) return type;
 			}
 			throw new ArgumentException("unknown component type " + name);
 		}
-		static Dictionary<string, Type> ScanTypes()
+		static Dictionary<string, Type> ScanTypes(bool loadReferences)
 		{
 			var types = new Dictionary<string, Type>();
+			// as the player has every assembly of the build: one not yet loaded (an asset's, like the map editor's) is loaded here
+			if (loadReferences)
+				foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+					foreach (var r in asm.GetReferencedAssemblies())
+						try { System.Reflection.Assembly.Load(r); } catch (System.IO.IOException) { }
 			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type[] all;

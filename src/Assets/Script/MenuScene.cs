@@ -1782,7 +1782,7 @@ public class MenuScene : BaseScene
                 ui.SetUIActive(UserUI.eUIKind.Canvas_Menu_Config, false);
                 ui.SetUIActive(UserUI.eUIKind.Canvas_Menu_Top, true);
 
-                dt.ProcAutoSave(-1, 0);
+                dt.ProcAutoSave(-1, 0, 0);
                 hardKey.SetGroup(eHardKeyButtonKind.Menu_Top_Sel);
                 hardKey.SetGroup(eHardKeyButtonKind.Menu_Top_Button, 2);
                 return true;

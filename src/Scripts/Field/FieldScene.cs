@@ -1078,6 +1078,9 @@ public class FieldScene : BaseScene
         var hold = SingletonMonoBehaviour<SceneChangeDataHold>.Instance;
         var CMgr = CharacterManager.Instance;
 
+        // マップ
+        MapData.MapData = hold.MapPrevData;
+
         // メインプレイヤー
         Transform m_t = hold.GetChild(MainPlayer);
         dt.SetUserMapPosition(m_t.localPosition);

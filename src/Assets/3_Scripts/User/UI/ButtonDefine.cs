@@ -20,20 +20,11 @@ namespace UserUI {
         Title_NameConfirm,
         Title_Facebook,
 
-        Filed_Item,
-        Filed_Menu,
-        Filed_Minimap_Chapter,
-        Filed_PadChange,
-        Filed_FrontCheck,
-        Field_Guide,
-        Field_Ads,
-
         Shop_Up,
         Shop_Down,
 
-        Skill_Use,
-
-        Battle_Attack,
+        // BattleScene は入力したコマンドを数値で判定する（攻撃 9、防御 10）ため値を固定
+        Battle_Attack = 9,
         Battle_Guard,
         Battle_Skill_1,
         Battle_Skill_2,
@@ -44,6 +35,16 @@ namespace UserUI {
         Battle_Escape,
         Battle_Auto,
         Battle_Command_Cansel,
+
+        Skill_Use,
+
+        Filed_Item,
+        Filed_Menu,
+        Filed_Minimap_Chapter,
+        Filed_PadChange,
+        Filed_FrontCheck,
+        Field_Guide,
+        Field_Ads,
 
         // BattleScene.SDKGameOverCallBack が 41 を直接代入するため値を固定
         Battle_Revial = 41,

@@ -28,6 +28,7 @@ namespace UserLibrary
         const int WAIT_SYS_MES = 5;
         const int WAIT_TELOP = 6;
         const int WAIT_EVENT = 7;
+        const int WAIT_SELECT = 8;
 
         //ms_EV_JUMP の種類
         const int JUMP_TYPE_JUMP = 0;
@@ -60,6 +61,7 @@ namespace UserLibrary
         private int[] eventerWaitChild = new int[EVENTER_MAX];
         private int[][] callBlock = new int[EVENTER_MAX][];
         private int[] callBlockDepth = new int[EVENTER_MAX];
+        private int[][] selectLabel = new int[EVENTER_MAX][];      //選択肢ごとのジャンプ先ラベル
 
         //読み込み済みのイベントパック名（リソース番号ごと）
         private string[] resPackName = new string[EVENT_RES_END];
@@ -335,6 +337,14 @@ namespace UserLibrary
                 case WAIT_SYS_MES: return !IsSysMes;
                 case WAIT_TELOP: return !IsTelop;
                 case WAIT_EVENT: return eventerBuffer[eventerWaitChild[_index]] == null;
+                case WAIT_SELECT:
+                    {
+                        //選んだ選択肢のラベルへジャンプする
+                        int jump = -1;
+                        if (SelCtrl.SelectProc(ref jump)) return false;
+                        if (jump >= 0) readPosition[_index] = eventerLabel[_index][selectLabel[_index][jump]];
+                    }
+                    return true;
             }
             return true;
         }
@@ -590,6 +600,26 @@ namespace UserLibrary
                         Color end = ReadEventColor(true);
                         float time = GetReadEventFloatShort(2);
                         FlashSet(start, end, time, GetReadEventBool());
+                    }
+                    break;
+
+                //選択肢
+                case HpLib_EventHeader.EV_SELECT:
+                    {
+                        string[] texts = new string[(short)ReadEvent(2)];
+                        bool[] interactables = new bool[texts.Length];
+                        for (int i = 0; i < texts.Length; i++)
+                        {
+                            texts[i] = ReadEventString();
+                            interactables[i] = true;
+                        }
+                        int def = (short)ReadEvent(2);
+                        float time = GetReadEventFloatShort(2);
+                        selectLabel[playingNumber] = new int[texts.Length];
+                        for (int i = 0; i < texts.Length; i++) selectLabel[playingNumber][i] = ReadEvent(1);
+                        SelCtrl.SelectSet(texts.Length, texts, interactables, def, true);
+                        if (time > 0f) SelCtrl.TimeWaitOn(time);
+                        SetWait(WAIT_SELECT);
                     }
                     break;
 

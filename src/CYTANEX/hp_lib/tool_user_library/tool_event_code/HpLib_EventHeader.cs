@@ -110,6 +110,13 @@ namespace UserLibraryEvent
 		public const int EV_CAM_TRAKING_LATE = EV_CAM_RANGE_S + 6;	// 追跡カメラの動作速度変更	〔追尾の遅れ(f2)〕
 
 
+        // 選択肢系定義 //
+        public const int EV_SEL_RANGE_S = 500;						// 選択肢系定義開始 //
+        public const int EV_SEL_RANGE_E = 550;						// 選択肢系定義終了 //
+
+        public const int EV_SELECT = EV_SEL_RANGE_S + 0;			// 選択肢定義 //	〔選択肢数(2) 選択肢(str)×選択肢数 初期選択(2) 初期選択に決まる秒(f2 0は選ぶまで) ジャンプ先ラベル番号(1)×選択肢数　選ぶまで待つ〕
+
+
         // テロップ変雪系定義 //
         public const int EV_TELOP_RANGE_S = 900;					// テロップ変雪系定義開始 //
         public const int EV_TELOP_RANGE_E = 950;					// テロップ変雪系定義終了 //
