@@ -6,15 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using UserScene;
 using Xunit;
+using static Game;
 
 [Collection("Engine")]
 public class BattleTests
 {
 	static BattleScene Battle { get { return Game.Get<SceneManager>()?.GetScene<BattleScene>(eSceneKind.Battle); } }
 	static FieldScene Field { get { return Game.Get<SceneManager>()?.GetScene<FieldScene>(eSceneKind.Field); } }
-	static OriginalGameData Dt { get { return Game.Get<OriginalGameData>(); } }
-	static string Text(string _path) { return Player.Find(_path).GetComponent<Text>().text; }
-	static bool Active(string _path) { GameObject m_obj = Player.Find(_path); return m_obj != null && m_obj.activeInHierarchy; }
 	// the windows are in (the party's buttons moved to the front) and the commands' buttons on; the input takes a tap once the
 	// turn's short wait (0.8 s) is over
 	static bool CanInput { get { return Battle != null && Player.Find("CanvasBattlePlayer_Front").transform.childCount > 0 && Active("Canvas_Battle_Command/Group1/AttackButton") && Player.Find("Canvas_Battle_Command/Group1/AttackButton").GetComponent<Button>().IsInteractable(); } }
@@ -23,7 +21,7 @@ public class BattleTests
 	// a new game, out to the field: table 0 walking in the grass from (3,3), or table 1 stepping onto the Wyvern's spot (9,2)
 	static void ToEncounter(int _table)
 	{
-		FieldTests.NewGame();
+		Game.NewGame();
 		Field.SetMapChange(0, _table == 0 ? 3 : 9, 3, 0);
 		Assert.True(Game.WaitFor(() => Dt.UserMapID == 0 && !Field.isEx[6]));
 		Game.Run("wait 60");

@@ -9,28 +9,14 @@ using UnityEngine.UI;
 using UserLibrary;
 using UserScene;
 using Xunit;
+using static Game;
 
 [Collection("Engine")]
 public class FieldTests
 {
 	static FieldScene Field { get { return Game.Get<SceneManager>()?.GetScene<FieldScene>(eSceneKind.Field); } }
-	static OriginalGameData Dt { get { return Game.Get<OriginalGameData>(); } }
 	static GEvent Evt { get { return Game.Get<GEvent>(); } }
 	static (int, int) Leader { get { return ((int)(Field.MainPlayer.localPosition.x / 0.24f), (int)(-Field.MainPlayer.localPosition.y / 0.24f)); } }
-	static string Text(string _path) { return Player.Find(_path).GetComponent<Text>().text; }
-	static bool Active(string _path) { GameObject m_obj = Player.Find(_path); return m_obj != null && m_obj.activeInHierarchy; }
-
-	// a new game named Mia on the village (5,7), the start event (Bess joins) talked through
-	internal static void NewGame(bool _isGamepad = true, string _save = null)
-	{
-		Game.Boot(_save);
-		if (!_isGamepad) Game.Run("gamepad off");
-		Game.Run("wait 900", "tap 600 300", "wait 30", "click CanvasTitle/ButtonSpace/NewGame", "wait 10",
-			"text CanvasTitle_NameInput/Window/InputField Mia", "wait 2", "click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2",
-			"click CanvasTitle_NameInput/Check/Window/ButtonSpace/Yes", "wait 5", "click Managers/Canvas_Capture/PermissionCheck/Yes");
-		Assert.True(Game.WaitFor(() => Field != null && Game.Get<GMessage>().IsActive));
-		Game.Run("wait 30", "tap 600 300", "wait 5", "tap 600 300", "wait 30");
-	}
 
 	// the elder's talk up to his question
 	static void AskTheElder() { Game.Run("key A", "wait 10", "tap 600 300", "wait 10", "tap 600 300", "wait 10"); }
@@ -226,7 +212,7 @@ public class FieldTests
 	[Fact]
 	public void WithoutAGamepadThePadWalksAndTheBackKeyAsksToGoBackToTheTitle()
 	{
-		NewGame(false);
+		Game.NewGame(false);
 		Game.Run("drag 600 300 700 300 54", "wait 5");
 		Assert.Equal((8, 7), Leader);
 		Game.Run("drag 600 300 600 400 72", "tap 600 300", "wait 10");

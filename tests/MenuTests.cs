@@ -6,28 +6,18 @@ using UnityEngine;
 using UnityEngine.UI;
 using UserScene;
 using Xunit;
+using static Game;
 
 [Collection("Engine")]
 public class MenuTests
 {
-	static OriginalGameData Dt { get { return Game.Get<OriginalGameData>(); } }
-	static SceneManager Scenes { get { return Game.Get<SceneManager>(); } }
-	static string Text(string path) { return Player.Find(path).GetComponent<Text>().text; }
-	static bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
 	static bool On(string path) { return Player.Find(path).GetComponent<Button>().IsInteractable(); }
 
-	// a new game: the title's name input, the village and Bess's talk (she joins the party, with 100 G)
+	// a new game on the village, Bess in the party
 	static string NewGame()
 	{
-		string save = Game.Boot();
-		Assert.True(Game.WaitFor(() => Scenes?.GetScene<TitleScene>(eSceneKind.Title) != null));
-		Game.Run("wait 120", "tap 600 300", "wait 30", "click CanvasTitle/ButtonSpace/NewGame", "wait 10",
-			"text CanvasTitle_NameInput/Window/InputField Mia", "submit CanvasTitle_NameInput/Window/InputField", "wait 2",
-			"click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2", "click CanvasTitle_NameInput/Check/Window/ButtonSpace/Yes",
-			"wait 5", "click Managers/Canvas_Capture/PermissionCheck/Yes");
-		Assert.True(Game.WaitFor(() => Active("Managers/Canvas_Talk/TalkWindow")));
-		for (int i = 0; i < 3; i++) Game.Run("tap 600 300", "wait 30");
-		Assert.True(Game.WaitFor(() => Active("Canvas_Field/ItemMenu") && Dt.dataParty[1] == 1));
+		string save = Game.NewGame();
+		Assert.True(WaitFor(() => Active("Canvas_Field/ItemMenu") && Dt.dataParty[1] == 1));
 		return save;
 	}
 

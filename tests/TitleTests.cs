@@ -5,13 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using UserScene;
 using Xunit;
+using static Game;
 
 [Collection("Engine")]
 public class TitleTests
 {
-	static SceneManager Scenes { get { return Game.Get<SceneManager>(); } }
-	static OriginalGameData Dt { get { return Game.Get<OriginalGameData>(); } }
-	static bool Active(string _path) { GameObject m_obj = Player.Find(_path); return m_obj != null && m_obj.activeInHierarchy; }
 
 	static void ToTheTop(string _save = null)
 	{
@@ -54,7 +52,7 @@ public class TitleTests
 	[Fact]
 	public void TheJourneysEndAsksForAReviewAndTheTitleThenOffersNewGamePlus()
 	{
-		FieldTests.NewGame();
+		Game.NewGame();
 		Assert.False(Dt.NewGamePlus);
 		Game.Run("key Right 36", "key Up 126", "key A", "wait 10", "tap 600 300", "wait 10", "tap 600 300", "wait 10",
 			"click Managers/Canvas_Select/Sel0", "wait 10", "tap 600 300", "wait 10");
@@ -73,7 +71,7 @@ public class TitleTests
 	public void ASavedGameContinuesOrStartsAnewOnTheVillageAfterTwoChecks()
 	{
 		string m_save = System.IO.Directory.CreateTempSubdirectory("game").FullName;
-		FieldTests.NewGame(true, m_save);
+		Game.NewGame(true, m_save);
 		Game.Run("key Right 54", "key Up 72", "key Right 36", "key Up 18", "key A", "wait 10");
 		Assert.True(Dt.GetTreasure(0));
 		Dt.SaveGameData(true, 1, 11);
