@@ -24,7 +24,7 @@ public class TitleTests
 		var m_log = new List<string>();
 		ToTheTop();
 		Debug.Output = m_log.Add;
-		try { Game.Run("click CanvasTitle/FaceBook", "wait 5", "key B", "wait 5", "click Canvas_Title_ExitCheck/Window/No", "wait 5"); }
+		try { Game.Run("click CanvasTitle/FaceBook", "wait 5", "key B", "wait 5", "key Left", "wait 5", "key A", "wait 5"); }
 		finally { Debug.Output = System.Console.WriteLine; }
 		Assert.Contains("OpenURL: https://www.facebook.com/priritec.global", m_log);
 		Assert.False(Active("Canvas_Title_ExitCheck"));
@@ -42,9 +42,16 @@ public class TitleTests
 		Game.Run("text CanvasTitle_NameInput/Window/InputField Ad min", "wait 2", "click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2");
 		Assert.True(Active("CanvasTitle_NameInput/FilterText"));
 		Assert.False(Active("CanvasTitle_NameInput/Check"));
-		Game.Run("click CanvasTitle_NameInput/FilterText", "text CanvasTitle_NameInput/Window/InputField Mia", "wait 2",
-			"click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2", "click CanvasTitle_NameInput/Check/Window/ButtonSpace/Yes", "wait 5",
-			"click Managers/Canvas_Capture/PermissionCheck/Yes");
+		// "No" to the storage permission closes the name input; New Game opens it afresh
+		string[] m_confirm = { "wait 2", "click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2", "click CanvasTitle_NameInput/Check/Window/ButtonSpace/Yes", "wait 5" };
+		Game.Run("click CanvasTitle_NameInput/FilterText", "text CanvasTitle_NameInput/Window/InputField Mia");
+		Game.Run(m_confirm);
+		Game.Run("click Managers/Canvas_Capture/PermissionCheck/No", "wait 5");
+		Assert.False(Active("CanvasTitle_NameInput"));
+		Game.Run("click CanvasTitle/ButtonSpace/NewGame", "wait 10");
+		Assert.False(Active("CanvasTitle_NameInput/Check"));
+		Game.Run(m_confirm);
+		Game.Run("click Managers/Canvas_Capture/PermissionCheck/Yes");
 		Assert.True(Game.WaitFor(() => Dt.charStr[0, 0] == "Mia"));
 		Assert.Equal("Mia", Dt.dataName[0]);
 	}
@@ -87,8 +94,12 @@ public class TitleTests
 		Assert.False(Active("CanvasTitle_NewGame_Check"));
 		Game.Run("click CanvasTitle/ButtonSpace/NewGame", "wait 5", "click CanvasTitle_NewGame_Check/Window/Yes", "wait 5");
 		Assert.True(Active("CanvasTitle_NewGame_Check"));
-		Game.Run("click CanvasTitle_NewGame_Check/Window/Yes");
+		// the second "Yes" asks for the name again: the one typed leads the new party
+		Game.Run("click CanvasTitle_NewGame_Check/Window/Yes", "wait 10", "text CanvasTitle_NameInput/Window/InputField Kenji", "wait 2",
+			"click CanvasTitle_NameInput/Window/ButtonSpace/Confirm", "wait 2", "click CanvasTitle_NameInput/Check/Window/ButtonSpace/Yes", "wait 5",
+			"click Managers/Canvas_Capture/PermissionCheck/Yes");
 		Assert.True(Game.WaitFor(() => Game.Get<UserLibrary.GMessage>().IsActive));
+		Assert.Equal("Kenji", Dt.charStr[0, 0]);
 		Assert.Equal(1, Dt.UserMapID);
 		Assert.False(Dt.GetTreasure(0));
 		Assert.Equal(0, EngineHost.ExceptionCount);

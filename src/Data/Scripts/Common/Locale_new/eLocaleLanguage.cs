@@ -9,5 +9,5 @@ public enum eLocaleLanguage
 	EN,
 	TW,
 	CN,
-	JA,		//!< TitleScene の Facebook 分岐だけが参照する
+	JA = JP,	//!< JP の別名（TitleScene の Facebook 分岐が参照する）
 }

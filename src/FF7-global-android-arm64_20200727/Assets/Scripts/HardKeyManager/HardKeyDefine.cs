@@ -22,6 +22,7 @@ public enum eHardKeyButtonKind
     Title_NewGameCheck,
     Title_NameCheck,
     Title_NewGamePlus,
+    Title_ExitCheck,
 
     // Field
     Field_Review = 200,

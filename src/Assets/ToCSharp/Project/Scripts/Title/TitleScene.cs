@@ -245,6 +245,7 @@ public class TitleScene : BaseScene
 					Debug.LogError("END=======");
 					exData[I_TURN_STATE] = (int)ETitleTurnState.ExitCheck;
 					ui.SetUIActive( UserUI.eUIKind.Canvas_Title_ExitCheck, true );
+					hardKey.SetGroup( eHardKeyButtonKind.Title_ExitCheck, 0, false, true, true );
 				}
 			break;
 		}
@@ -276,7 +277,7 @@ public class TitleScene : BaseScene
 					dt.DeleteSaveData( ( int )eSaveDataKind.Play, -1 );
 					dt.SaveDataInit( false );
 					ui.SetUIActive( UserUI.eUIKind.CanvasTitle_NewGame_Check, false );
-					LoadData();
+					InitNameInput();
 				}
 			}
 			else
@@ -501,7 +502,10 @@ public class TitleScene : BaseScene
 				//生成前に戻る
 				SingletonMonoBehaviour<CaptureManager>.Instance.PermissionCheckUIState( false );
 				ui.SetUIActive( UserUI.eUIKind.Canvas_Capture, false );
+				ui.SetUIChildActive( eUIKind.CanvasTitle_NameInput, TSH.TITLE_NAME_CHECK_PATH, false );
+				ui.SetUIActive( eUIKind.CanvasTitle_NameInput, false );
 				exData[I_TURN_STATE] = (int)ETitleTurnState.Top;
+				hardKey.SetGroup( eHardKeyButtonKind.Title_Main, (int)ETitleHKMainGroup.NewGame, false, true, true );
 			}
 		}
 		return true;
