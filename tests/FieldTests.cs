@@ -171,6 +171,21 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void AutoRotateTurnsTheLeaderAtAWallIntoTheOnlyWayOnAfterItsTime()
+	{
+		NewGame();
+		// up the column x 3 to the north wall: (4,1) is a wall, (2,1) the way on; off (the new game's setting), he stays
+		Game.Run("key Left 36", "key Up 108", "key Up 60", "wait 30");
+		Assert.Equal((3, 1), Leader);
+		Dt.SysDirTime = 2;   // slow: 0.6 s against the wall
+		Game.Run("key Up 20", "wait 30");
+		Assert.Equal((3, 1), Leader);
+		Game.Run("key Up 40", "wait 30");
+		Assert.Equal((2, 1), Leader);
+		Assert.Equal(eAnimDir.Left, Field.MainPlayer.GetComponent<DirectionalAnimation>().AnimDirection);
+	}
+
+	[Fact]
 	public void AnEncounterComesAtItsRateInItsAreaWithATableByItsWeight()
 	{
 		NewGame();
@@ -219,6 +234,9 @@ public class FieldTests
 		Assert.Equal((8, 3), Leader);
 		Assert.True(Game.Get<GMessage>().IsActive);
 		Game.Run("tap 600 300", "wait 10", "tap 600 300", "wait 10", "click Managers/Canvas_Select/Sel1", "wait 10", "tap 600 300", "wait 30");
+		// the pad fixed in the lower left takes a finger where it stands (its centre 15 mm, 192 px, from the corner)
+		Game.Run("click Canvas_Field/PadChangeButton", "wait 5", "drag 192 192 292 192 18", "wait 20");
+		Assert.Equal((9, 3), Leader);
 
 		Game.Run("key Escape", "wait 5");
 		Assert.True(Active("Canvas_Field_TitleBack"));

@@ -128,6 +128,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void WithoutAGamepadAFingerOnTheSlidersSetsTheVolumes()
+	{
+		Game.NewGame(false);
+		OpenMenu();
+		Game.Run("click Canvas_Menu_Top/ButtonSpace/ConfigButton", "wait 10", "click Canvas_Menu_Config/Window/ButtonSpace/DeepSetting", "wait 10");
+		// put down on the slider's middle (0.5), moved 20 px left on its 100 px
+		Game.Run("slide Canvas_Menu_DeepConfig/Window/ScrollView/Viewport/Content/BgmVol/Slider -20 0 10");
+		Assert.Equal(0.3f, Dt.SysBgmVol, 2);
+		Assert.Equal(0.3f, Game.Get<AudioManager>().BgmVolume, 2);
+	}
+
+	[Fact]
 	public void DeepConfigAndLanguageTakeEffectAndAreKeptThroughARestart()
 	{
 		string save = NewGame();

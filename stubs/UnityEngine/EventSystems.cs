@@ -1,6 +1,6 @@
 // Unity engine stand-in: the EventSystem. A click that the Player sends to an object's path reaches it here, as a tap on it would:
 // pointer enter, down, up, click and exit go to the handlers on the object and its parents, while an EventSystem is enabled. A press
-// (a finger held on the object, then lifted) sends enter and down, later up and exit.
+// (a finger held on the object, then lifted) sends enter and down, a drag each frame the finger moves, later up and exit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,6 +79,7 @@ namespace UnityEngine.EventSystems
 		static readonly List<EventSystem> s_Systems = new List<EventSystem>();
 		static readonly Queue<GameObject> s_Clicks = new Queue<GameObject>();
 		static readonly Queue<(GameObject go, bool down)> s_Presses = new Queue<(GameObject, bool)>();
+		static PointerEventData s_Held;
 		public static EventSystem current { get { return s_Systems.FirstOrDefault(); } set { } }
 
 		protected override void OnEnable() { s_Systems.Add(this); }
@@ -113,12 +114,20 @@ namespace UnityEngine.EventSystems
 				{
 					Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
 					Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+					s_Held = data;
 				}
 				else
 				{
 					Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
 					Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+					s_Held = null;
 				}
+			}
+			if (s_Held != null && s_Held.pointerPress && Input.touchCount > 0 && (Vector2)Input.mousePosition != s_Held.position)
+			{
+				s_Held.delta = (Vector2)Input.mousePosition - s_Held.position;
+				s_Held.position = Input.mousePosition;
+				Send<IDragHandler>(s_Held.pointerPress, h => h.OnDrag(s_Held));
 			}
 		}
 		// the first object up the hierarchy that handles the event gets it, as ExecuteEvents.ExecuteHierarchy does

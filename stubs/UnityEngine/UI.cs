@@ -118,7 +118,8 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Slider : Selectable
+	// a finger on the slider sets its value where the finger is across the slider's rect, and moves it as the finger moves
+	public class Slider : Selectable, IPointerDownHandler, IDragHandler
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public float minValue = 0f, maxValue = 1f;
@@ -137,6 +138,14 @@ namespace UnityEngine.UI
 				m_Value = v;
 				m_OnValueChanged.Invoke(v);
 			}
+		}
+		public virtual void OnPointerDown(PointerEventData eventData) { OnDrag(eventData); }
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (!IsActive() || !IsInteractable()) return;
+			RectTransform rt = (RectTransform)transform;
+			float left = rt.position.x + rt.rect.xMin * rt.lossyScale.x;
+			value = Mathf.Lerp(minValue, maxValue, (eventData.position.x - left) / (rt.rect.width * rt.lossyScale.x));
 		}
 	}
 

@@ -37,5 +37,6 @@ namespace AUDIO
 		se_door = 15,			// ゲートの開閉（GateController の SeID）
 		se_slash = 16,			// 斬撃（武器・攻撃スキルのエフェクト）
 		se_bite = 17,			// 噛みつき（敵の攻撃のエフェクト）
+		se_system = 36,			// システムメッセージ（FieldScene がガイドを出せない時に番号で鳴らす）
 	}
 }

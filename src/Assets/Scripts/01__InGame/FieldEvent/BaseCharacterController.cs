@@ -274,7 +274,13 @@ public class BaseCharacterController : MonoBehaviour
         Vector3 m_target = transform.localPosition + m_dir * CELL_SIZE;
         if (IsCheckFrontColl(m_target, m_dir))
         {
-            return false;
+            if (!IsAutoTurn(ref m_dir))
+            {
+                return false;
+            }
+            m_target = transform.localPosition + m_dir * CELL_SIZE;
+            MoveDirection = m_dir;
+            ChangeDirection(GetAnimDir(m_dir));
         }
         InitFrontColl();
         MoveStartPos = transform.localPosition;
@@ -435,6 +441,37 @@ public class BaseCharacterController : MonoBehaviour
         }
         FrontCollWaitTimeSave_After = Time.time + FRONT_COLL_RECHECK;
         return true;
+    }
+
+    /// <summary>
+    /// 自動方向転換：主人公が前方に衝突し続けて設定の時間（OriginalGameData.GetSysDirTime、-1:なし）が経った時、
+    /// 左右のうち来た方向でない一方だけが通れるなら、そちらへ向きを変える（通路の曲がり角を曲がる）
+    /// </summary>
+    private bool IsAutoTurn(ref Vector3 _dir)
+    {
+        float m_time = SingletonMonoBehaviour<OriginalGameData>.Instance.GetSysDirTime();
+        if (CharaKind != eCharacterKind.Main || IsCommandMove || m_time < 0f || Time.time - FrontCollDirSaveF < m_time)
+        {
+            return false;
+        }
+        Vector3 m_step = MoveTargetPos - MoveStartPos;
+        Vector3 m_back = new Vector3(-GetSign(m_step.x), -GetSign(m_step.y), 0f);
+        Vector3 m_turn = Vector3.zero;
+        foreach (Vector3 m_side in new[] { new Vector3(_dir.y, _dir.x, 0f), new Vector3(-_dir.y, -_dir.x, 0f) })
+        {
+            Vector3 m_target = transform.localPosition + m_side * CELL_SIZE;
+            if (m_side == m_back || IsCollisionMap(m_target) || CharacterManager.Instance.IsCollisionCharacter(this, m_target))
+            {
+                continue;
+            }
+            if (m_turn != Vector3.zero)
+            {
+                return false;   // 両方通れる時は曲がらない
+            }
+            m_turn = m_side;
+        }
+        _dir = m_turn;
+        return m_turn != Vector3.zero;
     }
 
     private void InitFrontColl()
