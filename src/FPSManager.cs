@@ -52,7 +52,12 @@ public class FPSManager : SingletonMonoBehaviour<FPSManager>
         Sync = 1,
         /// <summary>フレームレートを半分の割合にします。</summary>
         HalfSync = 2,
-        EXEC = NonSync, SYNC1_EXEC = Sync, SYNC2_EXEC = HalfSync,    // OriginalGameData.UpdateFpsLow() が使う別名
+        /// <summary>NonSync の別名（OriginalGameData.UpdateFpsLow() が使います）。</summary>
+        EXEC = NonSync,
+        /// <summary>Sync の別名（OriginalGameData.UpdateFpsLow() が使います）。</summary>
+        SYNC1_EXEC = Sync,
+        /// <summary>HalfSync の別名（OriginalGameData.UpdateFpsLow() が使います）。</summary>
+        SYNC2_EXEC = HalfSync,
     }
 
     /// <summary>

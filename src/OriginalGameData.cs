@@ -17,11 +17,37 @@ public class OriginalGameData : SaveDataManager<OriginalGameData>
     SaveIconController saveIconCtrl;
 
     bool IsAutoSaveProc;
-    public enum eCharaData { LEVEL = SaveDataHeader.SDH.SD_CHAR_LEVEL, EXP = SaveDataHeader.SDH.SD_CHAR_EXP }    // dataChara[id][n]
-    public enum eCharSkill { ID = 0, GET_LV = 1 }    // charSkill[id, n, m]（LoadCharaData: 0 スキルID, 1 習得レベル）
-    public enum eCharStr { NAME = 0 }    // charStr[id, n]
-    public enum eSkillStr { NAME = 0 }    // skillStr[id, n]
-    public enum eGameDataCheck { TRIGGER = 3 }    // ゲームデータ判定の bType（3 の時は 2 つ目の値を使う。LoadSkillFlagData と同じ）
+    // dataChara[id][n]
+    public enum eCharaData
+    {
+        LEVEL = SaveDataHeader.SDH.SD_CHAR_LEVEL,
+        EXP = SaveDataHeader.SDH.SD_CHAR_EXP
+    }
+
+    // charSkill[id, n, m]（LoadCharaData）
+    public enum eCharSkill
+    {
+        ID = 0,        // スキルID
+        GET_LV = 1     // 習得レベル
+    }
+
+    // charStr[id, n]
+    public enum eCharStr
+    {
+        NAME = 0
+    }
+
+    // skillStr[id, n]
+    public enum eSkillStr
+    {
+        NAME = 0
+    }
+
+    // ゲームデータ判定の bType
+    public enum eGameDataCheck
+    {
+        TRIGGER = 3    // 2 つ目の値を使う（LoadSkillFlagData と同じ）
+    }
 
     // SkillTable
     public int[,] skillData; /* ID, Name, Target, CT, Use, Option1-5, Opn1Flag, Opn1Count, Name, Explain, Animation, TalkCT, TalkUse */

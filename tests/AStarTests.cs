@@ -1,4 +1,4 @@
-// AStar (src/files/Astar.cs), the path FieldScene walks the player along when the field is touched.
+// AStar (src/files/Astar.cs), the path of the field's guide (FieldScene.CreateGuide, shown once the rewarded ad is watched).
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

@@ -217,8 +217,10 @@ public class FieldTests
 		Game.Run("click Canvas_Field/GuideButton", "wait 5", "click Canvas_Field/GuideButton", "wait 5");
 		Assert.Equal(0, Field.GuideParent.childCount);
 
+		int m_guideValue = PlatformControl.GuideValue;
 		PlatformControl.GuideValue = Dt.GetChapterProgress(Dt.GetNowChapter());
-		Game.Run("click Canvas_Field/GuideButton", "wait 5");
+		try { Game.Run("click Canvas_Field/GuideButton", "wait 5"); }
+		finally { PlatformControl.GuideValue = m_guideValue; }
 		var m_way = Field.GuideParent.Cast<Transform>().Select(n => ((int)(n.localPosition.x / 0.24f), (int)(-n.localPosition.y / 0.24f))).ToList();
 		Assert.Equal(7, m_way.Count);
 		Assert.All(m_way, n => Assert.Equal(eTileCollisionType.PASSABLE, Field.MapData.GetAutotileCollisionAtPosition(new Vector2(n.Item1 * 0.24f + 0.12f, -(n.Item2 * 0.24f + 0.12f)))));

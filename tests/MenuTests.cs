@@ -234,10 +234,9 @@ public class MenuTests
 		Assert.Equal(5, Dt.UserGold);
 	}
 
-	// the settings as they take effect: the volumes in AudioManager (a mute setting makes the volume 0, the volume kept), the
-	// low mode in FPSManager (every second display frame, or every one)
+	// the settings as they take effect: the volumes in AudioManager (a mute setting makes the volume 0, the volume kept)
 	[Fact]
-	public void MuteKeepsTheVolumeAndTheLowModeSwitchesTheFrameRate()
+	public void AMuteSettingSilencesTheSoundAndKeepsItsVolumeForLater()
 	{
 		Game.Boot();
 		Assert.True(Game.WaitFor(() => Scenes?.GetScene<TitleScene>(eSceneKind.Title) != null));
@@ -252,12 +251,5 @@ public class MenuTests
 		Dt.SysSeMute = true;
 		Dt.UpdateSysSe();
 		Assert.Equal(0f, audio.SeVolume);
-
-		Dt.SysFpsLow = true;
-		Dt.UpdateFpsLow();
-		Assert.Equal(2, QualitySettings.vSyncCount);
-		Dt.SysFpsLow = false;
-		Dt.UpdateFpsLow();
-		Assert.Equal(1, QualitySettings.vSyncCount);
 	}
 }

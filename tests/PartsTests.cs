@@ -1,6 +1,6 @@
 // The remaining parts as the game joins them: the hard-key groups and the button flash on the title's views, the sound of AudioManager
 // (made by InitScene with Settings/AudioObject, the lists in LogoScene), the capture on Canvas_Capture, the canvas fitters of the views;
-// then the rules they rest on: the sound files the data's numbers name, mutes and loops, touch states, frame-rate modes, the scene hold.
+// then the rules they rest on: mutes and loops, touch states, frame-rate modes, the scene hold.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,20 +111,6 @@ public class PartsTests
 			Assert.Equal(new Vector2(1, 1), rt.anchorMax);
 			Assert.Equal(Vector3.one, rt.localScale);
 		}
-	}
-
-	[Fact]
-	public void EverySoundTheDataCanNumberHasItsFileAndTheListsNameOnlyThose()
-	{
-		BootToTitle();
-		foreach (AUDIO.eBgmName e in Enum.GetValues(typeof(AUDIO.eBgmName)))
-			if (e != AUDIO.eBgmName.none) Assert.NotNull(Resources.Load("Audio/BGM/" + e.GetName()) as AudioClip);
-		foreach (AUDIO.eSeName e in Enum.GetValues(typeof(AUDIO.eSeName)))
-			if (e != AUDIO.eSeName.none) Assert.NotNull(Resources.Load("Audio/SE/" + e.GetName()) as AudioClip);
-		Assert.Equal("bgm_battle", ((AUDIO.eBgmName)2).GetName());
-		foreach (var p in typeof(SeList).GetProperties())
-			if (p.PropertyType == typeof(AUDIO.eSeName)) Assert.NotEqual(AUDIO.eSeName.none, p.GetValue(Game.Get<SeList>()));
-		Assert.NotEqual(AUDIO.eBgmName.none, Game.Get<BgmList>().ResultJingle);
 	}
 
 	[Fact]

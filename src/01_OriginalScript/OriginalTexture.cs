@@ -5,7 +5,13 @@ using OriginalTextureHedaer;
 public class OriginalTexture : TextureManager<OriginalTexture>
 {
 	public const string OBJECT_NAME = "TextureManager";
-	public enum ICON { Gate_Close = OTH.MAP_ICON_GATE, Treasure_Close = OTH.MAP_ICON_TREASURE, Treasure_Fire = OTH.MAP_ICON_TREASURE_H }	// MapIconSprite の添字
+	// MapIconSprite の添字
+	public enum ICON
+	{
+		Gate_Close = OTH.MAP_ICON_GATE,
+		Treasure_Close = OTH.MAP_ICON_TREASURE,
+		Treasure_Fire = OTH.MAP_ICON_TREASURE_H
+	}
 
 	[System.NonSerialized]
 	public UnityEngine.Sprite[] PartySprite = new UnityEngine.Sprite[ 4 ];

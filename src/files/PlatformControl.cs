@@ -5,8 +5,16 @@ public class PlatformControl : MonoBehaviour {
 
     public delegate void ADSDKDelegate(bool result);
     public ADSDKDelegate sdkCallBack;    
-    public enum enumPoint { exit = 0, startTitle = 3 }    // SDKCallBack の番号（正:INTER 負:REWARD 0:NONE。1,2,4,-8,-9 は数値で直接使用）
-    public enum Behavior { BeginAd = 5 }
+    // SDKCallBack の番号（正:INTER 負:REWARD 0:NONE。1,2,4,-8,-9 は数値で直接使用）
+    public enum enumPoint
+    {
+        exit = 0,
+        startTitle = 3
+    }
+    public enum Behavior
+    {
+        BeginAd = 5
+    }
 
     public static PlatformControl Instance { get; private set; }
 

@@ -1,8 +1,8 @@
 // Stand-in for CreativeSpore RPG Map Editor's DirectionalAnimation and DirectionalAnimationController (an outside asset):
 // a character's sprite picked by facing direction and frame. A controller is a Resources asset ("CharaAnime/<name>.asset"):
-//     DirectionalAnimationController(FrameCount=3, AnimSpeed=6, Sprites=[CharaImage/hero_0, CharaImage/hero_1, …])
-// Sprites run animation by animation (AnimIndex), each Down, Left, Right, Up, each FrameCount frames; a sprite missing from the list
-// (art that is not here) is a blank placeholder named "<controller>/<anim>/<direction>/<frame>".
+//     DirectionalAnimationController(FrameCount=3, AnimSpeed=6)
+// The art is not here: the sprite of an animation (AnimIndex), a direction and a frame is a blank placeholder named
+// "<controller>/<anim>/<direction>/<frame>".
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,7 +20,6 @@ namespace CreativeSpore.RpgMapEditor
 	{
 		public int FrameCount = 3;			// 1方向のフレーム数
 		public float AnimSpeed = 6f;		// 1秒に進むフレーム数
-		public Sprite[] Sprites = new Sprite[0];
 
 		private Dictionary<int, Sprite> m_blank = new Dictionary<int, Sprite>();
 
@@ -28,8 +27,6 @@ namespace CreativeSpore.RpgMapEditor
 		{
 			int m_frameCount = Mathf.Max(1, FrameCount);
 			int m_index = (_anim * 4 + (int)_dir) * m_frameCount + ((_frame % m_frameCount) + m_frameCount) % m_frameCount;
-			if (m_index >= 0 && m_index < Sprites.Length && Sprites[m_index] != null) return Sprites[m_index];
-
 			Sprite m_sprite;
 			if (!m_blank.TryGetValue(m_index, out m_sprite))
 			{

@@ -14,13 +14,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format { get; private set; }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			this.width = width;
 			this.height = height;
-			format = textureFormat;
 		}
 		// reads the size from the image's header; data that is no image gives Unity's 8×8 error texture
 		public bool LoadImage(byte[] data)
@@ -36,27 +34,16 @@ namespace UnityEngine
 			height = 8;
 			return false;
 		}
-		public void Apply() { }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public byte[] EncodeToPNG() { return Png.Blank(width, height); }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public Rect textureRect { get { return rect; } }
-		public float pixelsPerUnit { get; private set; } = 100f;
+		public float pixelsPerUnit { get; } = 100f;
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
-		}
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			Sprite s = Create(texture, rect, pivot);
-			s.pixelsPerUnit = pixelsPerUnit;
-			return s;
+			return new Sprite { rect = rect, name = texture != null ? texture.name : "" };
 		}
 	}
 
@@ -81,9 +68,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
-		public Material(Material source) { mainTexture = source.mainTexture; color = source.color; }
-		public Material() { }
 		public bool SetPass(int pass) { return true; }
 	}
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool mute, loop, playOnAwake = true;
 		float m_StartedAt = -1f;
 
@@ -16,12 +15,9 @@ namespace UnityEngine
 		{
 			get { return m_StartedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - m_StartedAt < clip.length); }
 		}
-		public float time { get { return isPlaying ? (Time.realtimeSinceStartup - m_StartedAt) % clip.length : 0f; } }
 		public void Play() { m_StartedAt = Time.realtimeSinceStartup; Print("play " + ClipName(clip)); }
 		public void Stop() { if (isPlaying) Print("stop " + ClipName(clip)); m_StartedAt = -1f; }
-		public void Pause() { m_StartedAt = -1f; }
 		public void PlayOneShot(AudioClip oneShot) { Print(ClipName(oneShot)); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Print(ClipName(oneShot)); }
 
 		void Print(string what) { Debug.Log("[sound] " + what + (mute ? " (muted)" : "")); }
 		static string ClipName(AudioClip c) { return c != null ? c.name : "(no clip)"; }

@@ -9,8 +9,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public class YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float m_Seconds;
@@ -33,11 +31,10 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_Owner;
-		internal readonly IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal Func<bool> m_Wait;        // resume when this answers true
-		internal bool m_EndOfFrame, m_Done, m_Running;
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Root = routine; m_Stack.Push(routine); }
+		internal bool m_Done, m_Running;
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { m_Owner = owner; m_Stack.Push(routine); }
 		internal void Stop() { m_Done = true; m_Owner.m_Coroutines.Remove(this); }
 	}
 
@@ -45,12 +42,10 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad { get { return time - Engine.s_LevelLoadTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get { return EngineHost.FrameStep; } set { } }
 	}
 
 	internal static class Engine
@@ -163,7 +158,6 @@ namespace UnityEngine
 			if (c.m_Running) return;
 			c.m_Running = true;
 			c.m_Wait = null;
-			c.m_EndOfFrame = false;
 			try
 			{
 				while (!c.m_Done)
@@ -184,32 +178,29 @@ namespace UnityEngine
 					if (y is Coroutine other) { if (!other.m_Done) { c.m_Wait = () => other.m_Done; break; } continue; }
 					if (y is WaitForSeconds w) { float until = Time.time + w.m_Seconds; c.m_Wait = () => Time.time >= until; break; }
 					if (y is AsyncOperation op) { if (!op.isDone) { c.m_Wait = () => op.isDone; break; } continue; }
-					if (y is WaitForEndOfFrame) { c.m_EndOfFrame = true; break; }
 					break; // null and anything else: the next frame
 				}
 			}
 			finally { c.m_Running = false; }
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (MonoBehaviour b in s_Behaviours.ToArray())
 				foreach (Coroutine c in b.m_Coroutines.ToArray())
 				{
-					if (c.m_Done || c.m_EndOfFrame != endOfFrame) continue;
+					if (c.m_Done) continue;
 					if (c.m_Wait != null && !c.m_Wait()) continue;
 					Advance(c);
 				}
 		}
 		internal static void ScheduleInvoke(MonoBehaviour b, string method, float t) { s_Invokes.Add((b, method, Time.time + t, null)); }
 		internal static void ScheduleMessage(MonoBehaviour b, string method, object arg) { s_Invokes.Add((b, method, Time.time, arg)); }
-		internal static void CancelInvoke(MonoBehaviour b, string method) { s_Invokes.RemoveAll(i => i.target == b && (method == null || i.method == method)); }
 
 		// ---- the frame ----
 		internal static void Frame()
 		{
 			float dt = EngineHost.FrameStep;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += dt;
@@ -228,9 +219,8 @@ namespace UnityEngine
 				s_Invokes.Remove(inv);
 				if (inv.target) Send(inv.target, inv.method, inv.arg);
 			}
-			RunCoroutines(false);
+			RunCoroutines();
 			Call("LateUpdate");
-			RunCoroutines(true);
 			foreach (var d in s_Destroys.Where(d => d.Value <= Time.time).ToArray())
 			{
 				s_Destroys.Remove(d);
@@ -251,14 +241,13 @@ namespace UnityEngine
 			s_Invokes.Clear();
 			s_LevelLoadTime = 0f;
 			s_Exceptions = 0;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Input.Reset();
 			SceneManagement.SceneManager.Reset();
 			EventSystems.EventSystem.HostDropClicks();
 			Application.QuitRequested = false;
-			PlayerPrefs.Reload();
 			Resources.Reset();
 		}
 		internal static void Broadcast(string message, object arg)
@@ -278,7 +267,6 @@ namespace UnityEngine
 		public static int ExceptionCount { get { return Engine.s_Exceptions; } }
 		public static void RunFrames(int count) { for (int i = 0; i < count; i++) { Input.BeginFrame(); Engine.Frame(); } }
 		public static GameObject[] Roots() { return GameObject.Roots.ToArray(); }
-		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 		public static void Quit() { Engine.Broadcast("OnApplicationQuit", null); }
 		// for tests: a fresh engine — every object destroyed at once, the queues emptied, Time and the exception count back to zero
 		public static void Reset() { Engine.Reset(); }

@@ -14,9 +14,7 @@ namespace UnityEngine.EventSystems
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
 	public class UIBehaviour : MonoBehaviour
 	{
@@ -24,33 +22,27 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnEnable() { }
 		protected virtual void Start() { }
 		protected virtual void OnDisable() { }
-		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
 
 	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { }
-		public GameObject selectedObject { get; set; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
+		public enum InputButton { Left }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public Vector2 delta { get; set; }
-		public InputButton button { get; set; }
+		public InputButton button { get; }
 		public GameObject pointerPress { get; set; }
-		public GameObject pointerEnter { get; set; }
 		public GameObject pointerDrag { get; set; }
-		public int pointerId { get; set; }
 	}
 
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, BeginDrag = 13 }
 
-	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IBeginDragHandler
+	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
 	{
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
 		[Serializable]
@@ -60,7 +52,7 @@ namespace UnityEngine.EventSystems
 			public TriggerEvent callback = new TriggerEvent();
 		}
 		[SerializeField] List<Entry> m_Delegates = new List<Entry>();
-		public List<Entry> triggers { get { return m_Delegates; } set { m_Delegates = value; } }
+		public List<Entry> triggers { get { return m_Delegates; } }
 
 		void Execute(EventTriggerType id, BaseEventData data)
 		{
@@ -71,7 +63,6 @@ namespace UnityEngine.EventSystems
 		public virtual void OnPointerDown(PointerEventData d) { Execute(EventTriggerType.PointerDown, d); }
 		public virtual void OnPointerUp(PointerEventData d) { Execute(EventTriggerType.PointerUp, d); }
 		public virtual void OnPointerClick(PointerEventData d) { Execute(EventTriggerType.PointerClick, d); }
-		public virtual void OnBeginDrag(PointerEventData d) { Execute(EventTriggerType.BeginDrag, d); }
 	}
 
 	public class EventSystem : UIBehaviour
@@ -80,7 +71,7 @@ namespace UnityEngine.EventSystems
 		static readonly Queue<GameObject> s_Clicks = new Queue<GameObject>();
 		static readonly Queue<(GameObject go, bool down)> s_Presses = new Queue<(GameObject, bool)>();
 		static PointerEventData s_Held;
-		public static EventSystem current { get { return s_Systems.FirstOrDefault(); } set { } }
+		public static EventSystem current { get { return s_Systems.FirstOrDefault(); } }
 
 		protected override void OnEnable() { s_Systems.Add(this); }
 		protected override void OnDisable() { s_Systems.Remove(this); }
@@ -98,7 +89,7 @@ namespace UnityEngine.EventSystems
 			{
 				GameObject go = s_Clicks.Dequeue();
 				if (!go || !go.activeInHierarchy) continue;
-				var data = new PointerEventData(this) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go };
+				var data = new PointerEventData(this) { position = go.transform.position, pointerPress = go };
 				Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
 				Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
 				Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
@@ -109,7 +100,7 @@ namespace UnityEngine.EventSystems
 			{
 				var (go, down) = s_Presses.Dequeue();
 				if (!go || !go.activeInHierarchy) continue;
-				var data = new PointerEventData(this) { position = go.transform.position, pressPosition = go.transform.position, pointerPress = go, pointerEnter = go };
+				var data = new PointerEventData(this) { position = go.transform.position, pointerPress = go };
 				if (down)
 				{
 					Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
@@ -125,7 +116,6 @@ namespace UnityEngine.EventSystems
 			}
 			if (s_Held != null && s_Held.pointerPress && Input.touchCount > 0 && (Vector2)Input.mousePosition != s_Held.position)
 			{
-				s_Held.delta = (Vector2)Input.mousePosition - s_Held.position;
 				s_Held.position = Input.mousePosition;
 				Send<IDragHandler>(s_Held.pointerPress, h => h.OnDrag(s_Held));
 			}

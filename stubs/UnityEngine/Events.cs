@@ -5,7 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
@@ -17,7 +16,6 @@ namespace UnityEngine.Events
 		[SerializeField] internal List<string> m_Methods = new List<string>();
 		[NonSerialized] protected readonly List<Delegate> m_Listeners = new List<Delegate>();
 
-		public int GetPersistentEventCount() { return m_Targets.Count; }
 		public void RemoveAllListeners() { m_Listeners.Clear(); }
 		internal void AddPersistent(Component target, string method) { m_Targets.Add(target); m_Methods.Add(method); }
 		protected void InvokeAll(params object[] args)
@@ -35,8 +33,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
 		public void Invoke() { InvokeAll(); }
 	}
 
@@ -44,7 +40,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
 		public void Invoke(T0 arg0) { InvokeAll(arg0); }
 	}
 
@@ -52,7 +47,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0, T1> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0, T1> call) { m_Listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { m_Listeners.Remove(call); }
 		public void Invoke(T0 arg0, T1 arg1) { InvokeAll(arg0, arg1); }
 	}
 }

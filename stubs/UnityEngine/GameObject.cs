@@ -15,9 +15,7 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal int m_Scene = LoadedScene;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, LoadedScene) { }
 		public GameObject(string name, params Type[] components) : this(name, LoadedScene)
 		{
@@ -38,8 +36,6 @@ namespace UnityEngine
 		{
 			get { return m_ActiveSelf && !m_Destroyed && (transform.parent == null ? m_Scene != AssetScene : transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool isStatic { get; set; }
-		internal bool IsRootInList { get { return s_Roots.Contains(this); } }
 
 		public void SetActive(bool value)
 		{
@@ -47,7 +43,6 @@ namespace UnityEngine
 			m_ActiveSelf = value;
 			Engine.RefreshHierarchy(this);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 		internal override void DestroyNow() { Engine.DestroyGameObject(this); }
 
 		// ---- components ----
@@ -58,8 +53,7 @@ namespace UnityEngine
 			c.m_GameObject = this;
 			m_Components.Add(c);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Engine.OnComponentAdded(c);
 			return c;
 		}
@@ -76,11 +70,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -138,8 +127,6 @@ namespace UnityEngine
 			if (p.Contains("/")) return null;
 			return AllLive().FirstOrDefault(g => g.name == p && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string t) { return FindGameObjectsWithTag(t).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string t) { return FindWithTag(t); }
 		public static GameObject[] FindGameObjectsWithTag(string t) { return AllLive().Where(g => g.tag == t && g.activeInHierarchy).ToArray(); }
 
 		// ---- cloning (Instantiate) ----
@@ -161,7 +148,6 @@ namespace UnityEngine
 			var go = new GameObject(name, AssetScene);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.tag = src.tag;
-			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			pairs.Add(new KeyValuePair<Component, Component>(src.transform, go.transform));

@@ -6,18 +6,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material material { get; set; }
-		public int sortingOrder { get; set; }
-	}
+	public class Renderer : Component { }
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class SkinnedMeshRenderer : Renderer
@@ -28,8 +22,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		public Color backgroundColor;
 		public float aspect { get { return Screen.width / (float)Screen.height; } }
 		// the first enabled camera tagged MainCamera
 		public static Camera main
@@ -59,7 +51,7 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		public const int LINES = 1, TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7;
+		public const int LINES = 1, TRIANGLES = 4, TRIANGLE_STRIP = 5;
 		public static void Begin(int mode) { }
 		public static void End() { }
 		public static void Color(Color c) { }
@@ -97,13 +89,11 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 
 	public static class ScreenCapture
 	{
-		public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
 		public static void CaptureScreenshot(string filename, int superSize)
 		{
 			string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);

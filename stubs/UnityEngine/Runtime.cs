@@ -1,4 +1,4 @@
-// Unity engine stand-in: Debug (prints to the console), Application, Screen, QualitySettings, PlayerPrefs (kept in a file) and Input (set by the Player).
+// Unity engine stand-in: Debug (prints to the console), Application, Screen, QualitySettings and Input (set by the Player).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,12 +10,8 @@ namespace UnityEngine
 	{
 		public static Action<string> Output = Console.WriteLine;
 		public static void Log(object message) { Output(message?.ToString() ?? "Null"); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Output("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Output("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { Engine.LogException(e); }
 	}
 
 	public static class Application
@@ -24,15 +20,13 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string version = "1.0";
 		public static int targetFrameRate = -1;
-		public static bool isPlaying { get { return true; } }
-		// the device's language: the host's UI culture (the Player or a test may set another)
 		public static SystemLanguage systemLanguage = SystemLanguage.English;   // the stand-in device's language: fixed, so runs repeat
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static bool QuitRequested { get; internal set; }
 		public static void Quit() { Debug.Log("Application.Quit"); QuitRequested = true; }
 	}
 
-	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, ChineseSimplified = 40, ChineseTraditional = 41 }
 
 	public static class Screen
 	{
@@ -47,51 +41,10 @@ namespace UnityEngine
 		public static int vSyncCount;
 	}
 
-	public static class PlayerPrefs
-	{
-		static Dictionary<string, string> s_Values;
-		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
-		static Dictionary<string, string> Values
-		{
-			get
-			{
-				if (s_Values == null)
-				{
-					s_Values = new Dictionary<string, string>();
-					if (File.Exists(FilePath))
-						foreach (string line in File.ReadAllLines(FilePath))
-						{
-							int tab = line.IndexOf('\t');
-							if (tab > 0) s_Values[line.Substring(0, tab)] = line.Substring(tab + 1);
-						}
-				}
-				return s_Values;
-			}
-		}
-		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
-		public static void SetString(string key, string value) { Values[key] = value.Replace("\n", " "); }
-		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
-		public static void Save()
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
-		}
-		internal static void Reload() { s_Values = null; }
-	}
-
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	// Input as the Player sets it: buttons and keys held by name, axes from the project's Input Manager settings, one finger or the mouse.
@@ -123,9 +76,7 @@ namespace UnityEngine
 		}
 
 		// ---- the game's side ----
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return s_Held.Contains(key.ToString()) && !s_Prev.Contains(key.ToString()); }
-		public static bool GetKeyUp(KeyCode key) { return !s_Held.Contains(key.ToString()) && s_Prev.Contains(key.ToString()); }
 		public static bool GetButton(string name) { return s_Held.Contains(name); }
 		public static bool GetButtonDown(string name) { return s_Held.Contains(name) && !s_Prev.Contains(name); }
 		public static bool GetButtonUp(string name) { return !s_Held.Contains(name) && s_Prev.Contains(name); }
@@ -134,22 +85,18 @@ namespace UnityEngine
 			if (!s_Axes.TryGetValue(name, out string[] keys)) throw new ArgumentException("Input Axis " + name + " is not setup.");
 			return (s_Held.Contains(keys[1]) ? 1f : 0f) - (s_Held.Contains(keys[0]) ? 1f : 0f);
 		}
-		public static float GetAxis(string name) { return GetAxisRaw(name); }
 		public static string[] GetJoystickNames() { return JoystickNames; }
-		public static bool anyKeyDown { get { return s_Held.Except(s_Prev).Any() || GetMouseButtonDown(0); } }
 
 		public static Vector3 mousePosition { get { return new Vector3(s_FingerPos.x, s_FingerPos.y, 0f); } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_Finger; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Finger && !s_FingerPrev; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_Finger && s_FingerPrev; }
 		public static int touchCount { get { return s_Finger || s_FingerPrev ? 1 : 0; } }
-		public static bool touchSupported { get { return true; } }
-		public static bool multiTouchEnabled { get; set; }
 		public static Touch GetTouch(int index)
 		{
 			if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
 			TouchPhase phase = !s_FingerPrev ? TouchPhase.Began : !s_Finger ? TouchPhase.Ended : s_FingerPos == s_FingerPrevPos ? TouchPhase.Stationary : TouchPhase.Moved;
-			return new Touch { fingerId = 0, position = s_FingerPos, deltaPosition = s_FingerPos - s_FingerPrevPos, phase = phase, tapCount = 1 };
+			return new Touch { position = s_FingerPos, phase = phase };
 		}
 	}
 }

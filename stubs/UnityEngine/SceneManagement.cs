@@ -11,7 +11,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		internal string m_Scene;
 		internal int m_Frames;
 	}
@@ -19,30 +18,19 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public bool isLoaded { get { return name != null; } }
-	}
-
 	public static class SceneManager
 	{
 		static readonly List<AsyncOperation> s_Pending = new List<AsyncOperation>();
-		static string s_Active;
 
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			var op = new AsyncOperation { m_Scene = sceneName };
 			s_Pending.Add(op);
 			return op;
 		}
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
 
-		internal static void Reset() { s_Pending.Clear(); s_Active = null; }
+		internal static void Reset() { s_Pending.Clear(); }
 
 		// end of each frame: the loading advances, and a load that may activate replaces the scene
 		internal static void ActivatePending()
@@ -64,7 +52,6 @@ namespace UnityEngine.SceneManagement
 			string name = Path.GetFileName(sceneName);
 			foreach (GameObject root in GameObject.Roots)
 				if (root.m_Scene == GameObject.LoadedScene) Engine.DestroyGameObject(root);
-			s_Active = name;
 			Engine.s_LevelLoadTime = Time.time;
 			string view = Path.Combine(EngineHost.DataPath, "Scenes", name + ".txt");
 			if (File.Exists(view)) Views.Build(view, GameObject.LoadedScene);

@@ -119,7 +119,6 @@ namespace UnityEngine
 			List<string> parts = Split(Inner(text, '(', ')'), ',');
 			if (type == typeof(Vector2)) return new Vector2(F(parts[0]), F(parts[1]));
 			if (type == typeof(Vector3)) return new Vector3(F(parts[0]), F(parts[1]), parts.Count > 2 ? F(parts[2]) : 0f);
-			if (type == typeof(Vector4)) return new Vector4(F(parts[0]), F(parts[1]), F(parts[2]), F(parts[3]));
 			if (type == typeof(Color)) return new Color(F(parts[0]), F(parts[1]), F(parts[2]), parts.Count > 3 ? F(parts[3]) : 1f);
 			if (type == typeof(Rect)) return new Rect(F(parts[0]), F(parts[1]), F(parts[2]), F(parts[3]));
 			object obj = Activator.CreateInstance(type, true);

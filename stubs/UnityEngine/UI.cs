@@ -7,14 +7,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay }
 
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode;
 		public Camera worldCamera;
-		public int sortingOrder;
-		public float scaleFactor = 1f;
 	}
 
 	public class CanvasGroup : Behaviour
@@ -22,7 +20,6 @@ namespace UnityEngine
 		[SerializeField] float m_Alpha = 1f;
 		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp(value, 0f, 1f); } }
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 		public bool ignoreParentGroups;
 	}
 }
@@ -43,9 +40,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Type type;
 		[SerializeField] float m_FillAmount = 1f;
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp(value, 0f, 1f); } }
 		public override void SetNativeSize()
@@ -76,11 +71,10 @@ namespace UnityEngine.UI
 	[Serializable]
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
-		public float colorMultiplier, fadeDuration;
+		public Color disabledColor;
 		public static ColorBlock defaultColorBlock
 		{
-			get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1f, fadeDuration = 0.1f }; }
+			get { return new ColorBlock { disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) }; }
 		}
 	}
 
@@ -89,7 +83,6 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_Interactable = true;
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public ColorBlock colors = ColorBlock.defaultColorBlock;
-		public Image image { get { return GetComponent<Image>(); } }
 		// interactable, and no CanvasGroup above it says otherwise
 		public virtual bool IsInteractable()
 		{
@@ -149,12 +142,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+	public class ScrollRect : UIBehaviour, IDragHandler
 	{
-		public enum MovementType { Unrestricted, Elastic, Clamped }
+		public enum MovementType { Unrestricted, Clamped = 2 }
 		public RectTransform content;
 		public bool horizontal = true, vertical = true, inertia = true;
-		public MovementType movementType = MovementType.Elastic;
+		public MovementType movementType;
 		public float decelerationRate = 0.135f;
 
 		// a drag moves the content with the pointer, on the axes that scroll
@@ -172,10 +165,6 @@ namespace UnityEngine.UI
 			if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
 			Vector2 pos = m_ContentStartPosition + (eventData.position - m_PointerStartPosition);
 			content.anchoredPosition = new Vector2(horizontal ? pos.x : content.anchoredPosition.x, vertical ? pos.y : content.anchoredPosition.y);
-		}
-		public virtual void OnEndDrag(PointerEventData eventData)
-		{
-			if (eventData.button == PointerEventData.InputButton.Left) m_Dragging = false;
 		}
 	}
 
@@ -214,9 +203,9 @@ namespace UnityEngine.UI
 
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
+		public enum Corner { UpperLeft }
 		public enum Axis { Horizontal, Vertical }
-		public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+		public enum Constraint { FixedColumnCount = 1, FixedRowCount }
 		public Vector2 cellSize = new Vector2(100, 100);
 		public Vector2 spacing;
 		public Corner startCorner;

@@ -1,4 +1,4 @@
-// Unity engine stand-in: the view files that stand for Unity's scenes and prefabs (DESIGN.md "Scenes and views").
+// Unity engine stand-in: the view files that stand for Unity's scenes and prefabs (src/Scenes/*.txt; the README's Layout).
 // One object a line: its path from the scene root, a colon, then its components, each with the field values the scripts need:
 //     CanvasTitle/panel/NewGame: Button ButtonController(actionType=Unique, uniqueType=Title_NewGame)
 // GameObject(active=false, tag=…) sets the object itself. A value is a number, string, boolean, enum name, (x, y) struct, [a, b] list,

@@ -635,7 +635,11 @@ public class EventerData
     private bool isSuccessPlayetStop;
     [SerializeField]
     public int PlayerNearIcon = 1;
-    public enum ePlayerNearIcon { NONE = 0 }    // PlayerNearIcon の値（0 はアイコンなし）
+    // PlayerNearIcon の値
+    public enum ePlayerNearIcon
+    {
+        NONE = 0    // アイコンなし
+    }
     [SerializeField, Tooltip("イベントの再生条件に矩形を使用するかどうかの設定です。\nチェックを入れると矩形での判定を行います。")]
     private bool isRect = true;
     [SerializeField, Tooltip("イベントの再生条件にフラグ番号を使用するかどうかの設定です。\nチェックを入れるとフラグ番号での判定を行います。")]

@@ -361,7 +361,14 @@ public static class LocaleTextNames
 	public const int LAN_CN_CHECK_ID = 335;
 	public const int LAN_CHANGE_YES_ID = 328;
 	public const int LAN_CHANGE_NO_ID = 329;
-	public static class TEXT_NAME { public const int GAME_TITLE = UTIL_GAME_TITLE_ID, CAPTURE_MESSAGE_ERROR_FALSE = SS_SAVE_ID, CAPTURE_MESSAGE_ERROR_TRUE = SS_SAVE_FAILED_ID, SNS_PLAY_ADVISE = UTIL_HASH_TAG_ID; }	// CaptureManager が使う別名
+	// CaptureManager が使う別名
+	public static class TEXT_NAME
+	{
+		public const int GAME_TITLE = UTIL_GAME_TITLE_ID;
+		public const int CAPTURE_MESSAGE_ERROR_FALSE = SS_SAVE_ID;
+		public const int CAPTURE_MESSAGE_ERROR_TRUE = SS_SAVE_FAILED_ID;
+		public const int SNS_PLAY_ADVISE = UTIL_HASH_TAG_ID;
+	}
 
 
 	public static string GetLocaleText( int _id )
