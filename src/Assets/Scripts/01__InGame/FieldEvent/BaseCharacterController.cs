@@ -416,7 +416,7 @@ public class BaseCharacterController : MonoBehaviour
         {
             return true;
         }
-        if (!IsCollisionMap(_target) && !CharacterManager.Instance.IsCollisionCharacter(this, _target))
+        if (!IsCollisionAt(_target))
         {
             return false;
         }
@@ -460,7 +460,7 @@ public class BaseCharacterController : MonoBehaviour
         foreach (Vector3 m_side in new[] { new Vector3(_dir.y, _dir.x, 0f), new Vector3(-_dir.y, -_dir.x, 0f) })
         {
             Vector3 m_target = transform.localPosition + m_side * CELL_SIZE;
-            if (m_side == m_back || IsCollisionMap(m_target) || CharacterManager.Instance.IsCollisionCharacter(this, m_target))
+            if (m_side == m_back || IsCollisionAt(m_target))
             {
                 continue;
             }
@@ -472,6 +472,14 @@ public class BaseCharacterController : MonoBehaviour
         }
         _dir = m_turn;
         return m_turn != Vector3.zero;
+    }
+
+    /// <summary>
+    /// 移動先がマップかキャラクターに衝突するか
+    /// </summary>
+    private bool IsCollisionAt(Vector3 _target)
+    {
+        return IsCollisionMap(_target) || CharacterManager.Instance.IsCollisionCharacter(this, _target);
     }
 
     private void InitFrontColl()

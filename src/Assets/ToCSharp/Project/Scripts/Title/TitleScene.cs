@@ -503,7 +503,7 @@ public class TitleScene : BaseScene
 				SingletonMonoBehaviour<CaptureManager>.Instance.PermissionCheckUIState( false );
 				ui.SetUIActive( UserUI.eUIKind.Canvas_Capture, false );
 				ui.SetUIChildActive( eUIKind.CanvasTitle_NameInput, TSH.TITLE_NAME_CHECK_PATH, false );
-				ui.SetUIActive( eUIKind.CanvasTitle_NameInput, false );
+				SetExData();
 				exData[I_TURN_STATE] = (int)ETitleTurnState.Top;
 				hardKey.SetGroup( eHardKeyButtonKind.Title_Main, (int)ETitleHKMainGroup.NewGame, false, true, true );
 			}
