@@ -127,6 +127,7 @@ public class SpriteFlashManager<T> : SingletonMonoBehaviour<T> where T : Singlet
 		)
 	{
 		ImageList.Clear();
+		FlashKindList.Clear();
 	}
 
 	/// <summary>
