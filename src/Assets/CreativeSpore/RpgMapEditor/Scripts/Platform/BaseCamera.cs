@@ -137,6 +137,11 @@ public class BaseCamera : MonoBehaviour
 	{
 		if(_time <= 0)
 		{
+			SetZoom(_zoom);
+			if(_action != null)
+			{
+				_action.Invoke();
+			}
 			yield break;
 		}
 		float m_endTime = Time.timeSinceLevelLoad + _time;
