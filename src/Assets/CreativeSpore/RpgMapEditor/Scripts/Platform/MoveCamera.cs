@@ -84,7 +84,7 @@ public class MoveCamera : BaseCamera
 		var m_targetPos = new Vector3();
 		if (IsTargetTrakingVector(ref m_targetPos))
 		{
-			this.transform.position += m_targetPos;
+			this.transform.position = m_targetPos;
 		}
 	}
 
