@@ -255,7 +255,9 @@ public class LoadingManager : SingletonMonoBehaviour<LoadingManager> {
 			}
 
 			//設定された処理から、戻り値取得を開始
-			var m_result = action.Invoke();
+			foreach( Func<IEnumerator<float>> m_action in action.GetInvocationList() )
+			{
+			var m_result = m_action.Invoke();
 			while( m_result.MoveNext() )
 			{
 				//１処理毎の戻り値
@@ -267,6 +269,7 @@ public class LoadingManager : SingletonMonoBehaviour<LoadingManager> {
 				if( IsLoadBarView )	BarFrontImage.sizeDelta = GetBarSize( ( NowProcCount + m_time ) / ProcCount );
 
 				yield return null;
+			}
 			}
 
 		}//アクション定義処理の終了判定
