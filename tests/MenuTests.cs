@@ -89,6 +89,8 @@ public class MenuTests
 		Game.Run("click Canvas_Menu_Top/ButtonSpace/StatusButton", "wait 10", "click Canvas_Menu_Status/BackButton", "wait 10");
 		Game.Run("click Canvas_Menu_Top/ButtonSpace/RecovaryButton", "wait 10");
 		Assert.False(On("Canvas_Menu_Recovary/Window/SingleButton"));
+		Game.Run("click Canvas_Menu_Recovary/Window/AllButton", "wait 5");   // fewer potions than a full recovery takes
+		Assert.Equal((30, 0), (Dt.GetPartyHP(), Dt.GetItem(0)));
 		Game.Run("click Canvas_Menu_Recovary/Window/HeroButton", "wait 5");
 		Assert.True(On("Managers/Canvas_HeroPoint/Window/Yes"));
 		Game.Run("click Managers/Canvas_HeroPoint/Window/Yes", "wait 5");

@@ -966,7 +966,7 @@ public class MenuScene : BaseScene
 
         for (int i = 0; i < max; i++)
         {
-            UIStatusSetting(_e, i, _count != -1 ? _count : i, _id != -1 ? _id : i);
+            UIStatusSetting(_e, i, _count != -1 ? _count : i, _id != -1 ? _id : dt.dataParty[i]);
         }
     }
 
@@ -1037,8 +1037,8 @@ public class MenuScene : BaseScene
 
         if (_e == UserUI.eUIKind.Canvas_Menu_Status)
         {
-            ui.GetUIChild<Image>(_e, uiPath + "/ButtonSpace/ATButton/Icon").sprite = GetWeaponSprite(dt.dataChara[_id][2]);
-            ui.GetUIChild<Image>(_e, uiPath + "/ButtonSpace/DFButton/Icon").sprite = GetWeaponSprite(dt.dataChara[_id][3]);
+            SetEquipIcon(ui.GetUIChild<Image>(_e, uiPath + "/ButtonSpace/ATButton/Icon"), dt.dataChara[_id][2]);
+            SetEquipIcon(ui.GetUIChild<Image>(_e, uiPath + "/ButtonSpace/DFButton/Icon"), dt.dataChara[_id][3]);
             ui.GetUIChild<Text>(_e, uiPath + "/ButtonSpace/ATButton/Text").text = wnStr;
             ui.GetUIChild<Text>(_e, uiPath + "/ButtonSpace/DFButton/Text").text = anStr;
         }
@@ -1052,6 +1052,15 @@ public class MenuScene : BaseScene
     UnityEngine.Sprite GetWeaponSprite(int _id)
     {
         return SingletonMonoBehaviour<OriginalTexture>.Instance.ItemSprite[dt.itemData[_id, 9]][dt.itemData[_id, 10]];
+    }
+
+    private void SetEquipIcon(Image _img, int _id)
+    {
+        _img.color = new Color(1, 1, 1, _id == -1 ? 0 : 1);
+        if (_id != -1)
+        {
+            _img.sprite = GetWeaponSprite(_id);
+        }
     }
 
     bool IsCheckEquipItem(int _kind, int _charID)
@@ -1260,11 +1269,13 @@ public class MenuScene : BaseScene
 
         if (isEx[IS_EQ_AT])
         {
-            nItem = dt.itemData[dt.dataChara[exData[I_EQUIP_CHAR_ID]][2], 8];
+            int eq = dt.dataChara[exData[I_EQUIP_CHAR_ID]][2];
+            nItem = eq != -1 ? dt.itemData[eq, 8] : -1;
         }
         else
         {
-            nItem = dt.itemData[dt.dataChara[exData[I_EQUIP_CHAR_ID]][3], 8];
+            int eq = dt.dataChara[exData[I_EQUIP_CHAR_ID]][3];
+            nItem = eq != -1 ? dt.itemData[eq, 8] : -1;
         }
         nItemID = dt.itemData[exData[I_EQUIP_LIST_ID], 8];
 
@@ -1292,7 +1303,7 @@ public class MenuScene : BaseScene
         UnityEngine.UI.Text textTarget = null;      //差分表記する先のカラーテキストをいれる
         UnityEngine.UI.Text textTarget2 = null;     //２か所変更になった時の対処処理
 
-        if (dt.weaponData[_now, n0] == dt.weaponData[_new, n0])
+        if (_now != -1 && dt.weaponData[_now, n0] == dt.weaponData[_new, n0])
         {
             //HPとAT、あるいはATとDFが同じになった時の処理
             switch (dt.weaponData[_now, n0])
@@ -1314,7 +1325,7 @@ public class MenuScene : BaseScene
         else
         {
             //式がややこしいいよだからとりあえずやっつけで分かり易く
-            switch (dt.weaponData[_now, n0])
+            switch (_now != -1 ? dt.weaponData[_now, n0] : -1)
             {
                 case 0:
                 case 1:
@@ -1327,7 +1338,7 @@ public class MenuScene : BaseScene
                     textTarget = EquipChangeDfText;
                     break;
             }
-            value = -dt.weaponData[_now, n1];
+            value = _now != -1 ? -dt.weaponData[_now, n1] : 0;
 
             switch (dt.weaponData[_new, n0])
             {
@@ -1864,6 +1875,10 @@ public class MenuScene : BaseScene
                 dt.SetPartyHp(dt.GetPartyHP() + exData[I_SINGLE_REC_VALUE]);
                 break;
             case UserUI.eButtonUniquType.Menu_Recovary_All:
+                if (GetRecovaryItem() < RecovaryAllItemCount)
+                {
+                    return true;
+                }
                 subItem = RecovaryAllItemCount;
                 dt.SetPartyHp(dt.GetPartyMaxHP());
                 ChangeRecovaryToTop();
