@@ -122,8 +122,6 @@ public class FieldItemController : NonPlayerController
 		//	報酬数
 		ItemLength = (short)_evt.ReadEvent(2);
 
-		ItemLength = 1;
-
 		//	入手時アニメーション種別
 		int	animKind = (short)_evt.ReadEvent(2);
 
