@@ -146,8 +146,6 @@ public class GateController : NonPlayerController
 		//	開けるために必要な値
 		OpenValue = (short)_evt.ReadEvent(2);
 
-		OpenValue = 1;
-
 		//	開くタイミング
 		int     animKind = (short)_evt.ReadEvent(2);
 
@@ -269,8 +267,8 @@ public class GateController : NonPlayerController
 					switch (OpenType)
 					{
 						case eGateOpenType.Flag:		//	フラグがOnなら開く
-							oCondition = 1;
-							userValue = SingletonMonoBehaviour<UserLibrary.GEvent>.Instance.CheckFlag(userValue) ? 1 : 0;
+							oCondition = SingletonMonoBehaviour<UserLibrary.GEvent>.Instance.CheckFlag(userValue) ? 1 : 0;
+							userValue = 1;
 							break;
 
 						case eGateOpenType.Gold:            //  ゴールド未満
