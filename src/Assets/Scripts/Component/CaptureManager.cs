@@ -989,6 +989,8 @@ public class CaptureManager : SingletonMonoBehaviour<CaptureManager>
         if (Application.platform != RuntimePlatform.Android)
         {
             yield return null;
+            Init(false);
+            yield break;
         }
 
         m_name = m_name.Replace(GetImageExtention(), string.Empty);
@@ -1012,9 +1014,9 @@ public class CaptureManager : SingletonMonoBehaviour<CaptureManager>
 
                 m_outputPath += ("/" + m_name + GetDataString() + GetImageExtention());
 
-                byte[] m_pngBytes = File.ReadAllBytes(m_path);
                 try
                 {
+                    byte[] m_pngBytes = File.ReadAllBytes(m_path);
                     File.WriteAllBytes(m_outputPath, m_pngBytes);
                 }
                 catch (Exception m_e)
