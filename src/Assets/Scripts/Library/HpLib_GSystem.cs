@@ -832,12 +832,12 @@ namespace UserLibrary {
 			ppMx[pos] += (ppEx[pos] - ppOldX[pos]);
 			ppMy[pos] += (ppEy[pos] - ppOldY[pos]);
 			
-			if (Time.time - ppTimer[pos] < tapTime) {
+			if (Environment.TickCount - ppTimer[pos] < tapTime) {
 				ppRelease[pos] = true;
 				checkInteger[0] = ppTimer[pos];
 				checkInteger[1] = Time.time;
 			}
-			if (Time.time - ppTimer[pos] < clickTime) {
+			if (Environment.TickCount - ppTimer[pos] < clickTime) {
 				if ((ppEx[pos] != ppSx[pos]) || (ppEy[pos] != ppSy[pos])) {
 					ppFlick[pos] = true;
 				}
