@@ -182,8 +182,11 @@ namespace UserLibrary
                     TestExData[1] = (short)ReadEvent(2);
                     isex[0] = GetReadEventBool();
                     TestExData[2] = (short)ReadEvent(2);
+                    var delayFrameKind = TestExData[0];
+                    var delayFrameTag = TestExData[1];
+                    bool delayFrameActive = isex[0];
                     StartCoroutine(Util.DelayMethodFrame((int)TestExData[2], () => {
-                        CharacterManager.Instance.SetActive((short)TestExData[0], (short)TestExData[1], isex[0]);
+                        CharacterManager.Instance.SetActive((short)delayFrameKind, (short)delayFrameTag, delayFrameActive);
                     }));
                     break;
                 //遅延表示機能・秒数指定型
@@ -192,8 +195,11 @@ namespace UserLibrary
                     TestExData[1] = (short)ReadEvent(2);
                     isex[0] = GetReadEventBool();
                     exdataf[0] = GetReadEventFloatShort(1);
+                    var delayTimeKind = TestExData[0];
+                    var delayTimeTag = TestExData[1];
+                    bool delayTimeActive = isex[0];
                     StartCoroutine(Util.DelayMethodTime(exdataf[0], () => {
-                        CharacterManager.Instance.SetActive(TestExData[0], TestExData[1], isex[0]);
+                        CharacterManager.Instance.SetActive(delayTimeKind, delayTimeTag, delayTimeActive);
                     }, true));
                     break;
 
