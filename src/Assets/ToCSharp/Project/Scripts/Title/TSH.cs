@@ -30,7 +30,7 @@ namespace TitleSceneHedaer
 		public const string TITLE_NAME_CHECK_PATH			= "Check";
 		public const string TITLE_NAME_CHECK_TEXT_PATH		= "Check/Window/Text";
 		public const string TITLE_NAME_CHECK_YES_BUTTON_PATH= "Check/Window/ButtonSpace/Yes";
-		public const string TITLE_NAME_CHECK_NO_BUTTON_PATH	= "Check/Window/ButtonSpace/Yes";
+		public const string TITLE_NAME_CHECK_NO_BUTTON_PATH	= "Check/Window/ButtonSpace/No";
 
 		public const string EULA_CHECK_PATH					= "Window";
 		public const string EULA_CHECK_BUTTON_PATH			= "Window/EulaCheck";
