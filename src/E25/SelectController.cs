@@ -146,6 +146,7 @@ public class SelectController : MonoBehaviour
 
             IsProc = false;
             IsEvent = false;
+            IsTimeWait = false;
 
             SingletonMonoBehaviour<UIManager>.Instance.SetUIActive(UserUI.eUIKind.Canvas_Select, false);
 
