@@ -677,6 +677,12 @@ public class HardKeyManager : SingletonMonoBehaviour<HardKeyManager>
             }
         }
 
+        // 選択可能なものが１つもなければ -1 を返す
+        if (_low > _hi)
+        {
+            return -1;
+        }
+
         // 引数が最大値と最小値を超えないように Clamp
         _index = _isReverse ? (_index < _low ? _hi : (_index > _hi ? _low : _index)) : Mathf.Clamp(_index, _low, _hi);
 
