@@ -150,7 +150,6 @@ public class FPSManager : SingletonMonoBehaviour<FPSManager>
     {
         CheckInstance();
 
-        FrameRateSyncType = eSyncType.Sync;
         UpdateFrameRateSyncCount();
         UpdateTargetFrameRate();
 
