@@ -1377,7 +1377,7 @@ public class OriginalGameData : SaveDataManager<OriginalGameData>
 			}
 		}
 
-        IsAutoSave = true;
+        IsAutoSaveProc = true;
 
 		StartCoroutine(AsyncSaveGameData(true, _file, _kind, () =>
 		{
@@ -1407,7 +1407,7 @@ public class OriginalGameData : SaveDataManager<OriginalGameData>
 			return;
 		}
 
-        IsAutoSave = true;
+        IsAutoSaveProc = true;
 
 		StartCoroutine(AsyncSaveGameData(true, 0, 0, () =>
 		{
@@ -2128,6 +2128,10 @@ public class OriginalGameData : SaveDataManager<OriginalGameData>
     }
     public int GetEquipAB(int _id, int _ab)
     {
+        if (_id == -1)
+        {
+            return 0;
+        }
         int _temp = 0;
         int _weaponID = itemData[_id, 8];
         if (weaponData[_weaponID, 1] == _ab)
