@@ -516,6 +516,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 		}
 		DeleteBgm(_bgmNames.Length);
 		for(int _nLoop = 0; _nLoop < _bgmNames.Length; _nLoop++) {
+			if (BgmDic.ContainsKey(_bgmNames[_nLoop])) continue;
 			BgmDic.Add(_bgmNames[_nLoop], new KeepData(_bgmNames[_nLoop], BGM_FILE_PATH + "/" + _bgmNames[_nLoop]));
 		}
 	}
@@ -582,8 +583,10 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 		if (_seName.Equals("none")) {
 			return;
 		}
-		NextSeName = _seName;
-		Invoke("DelayPlaySe", _delay);
+		StartCoroutine(Util.DelayMethodTime(_delay, () => {
+			NextSeName = _seName;
+			DelayPlaySe();
+		}));
 	}
 	//-------------------------------------------------------
 	/// <summary>
@@ -625,6 +628,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
 		}
 		DeleteSe(_seNames.Length);
 		for(int _nLoop = 0; _nLoop < _seNames.Length; _nLoop++) {
+			if (SeDic.ContainsKey(_seNames[_nLoop])) continue;
 			SeDic.Add(_seNames[_nLoop], new KeepData(_seNames[_nLoop], SE_FILE_PATH + "/" + _seNames[_nLoop]));
 		}
 	}
