@@ -669,9 +669,14 @@ public class ScrollController : UIBehaviour
 
 		Vector2 _orgPos = SelfRect.anchoredPosition;
 		float _scrollValue = 0.0f;
+		int _prevSign = 0;
 		
 		if( ScrollDirection == eScrollDirection.Horizontal ){
 			while( ( ( _mask.x > ( _rectF.x + _scrollValue ) ) || ( ( _rectF.x + _rectF.width + _scrollValue ) > ( _mask.x + _mask.width ) ) ) ){
+				if( NodeScale <= 0 ){ break; }
+				int _nextSign = ( _mask.x > ( _rectF.x + _scrollValue ) ) ? 1 : -1;
+				if( _prevSign == -_nextSign ){ break; }
+				_prevSign = _nextSign;
 				IsHardKeyScroll = true;
 				if( _mask.x > ( _rectF.x + _scrollValue ) ){ 
 					_sign = 1; 
