@@ -540,7 +540,7 @@ public class UIManager : SingletonMonoBehaviour< UIManager > {
       return;
     }
 
-    ButtonController[]	m_objList	= UIList[ m_cnt ].gameObject.GetComponentsInChildren< ButtonController >();
+    ButtonController[]	m_objList	= UIList[ m_cnt ].gameObject.GetComponentsInChildren< ButtonController >( true );
     if ( m_objList == null ) {
       return;
     }
