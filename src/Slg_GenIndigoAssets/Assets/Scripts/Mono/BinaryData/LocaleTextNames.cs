@@ -936,7 +936,7 @@ public static class LocaleTextNames
 				text = "";
 				break;
 			case eLocaleLanguage.CN:
-				text = "攻击";
+				text = "自动恢复";
 				break;
 			default:
 				text = "Regeneration";
@@ -1784,10 +1784,10 @@ public static class LocaleTextNames
 				text = "";
 				break;
 			case eLocaleLanguage.CN:
-				text = "<color = #FFFF00>★</color>取得1！ ";
+				text = "<color=#FFFF00>★</color>取得1！ ";
 				break;
 			default:
-				text = "1 < color =#FFFF00>★</color> gained!";
+				text = "1 <color=#FFFF00>★</color> gained!";
 				break;
 			}
 			break;
@@ -3881,7 +3881,7 @@ public static class LocaleTextNames
 				text = "";
 				break;
 			case eLocaleLanguage.CN:
-				text = "【我方or敌人】麻痹了…";
+				text = "【味方or敵】麻痹了…";
 				break;
 			default:
 				text = "【味方or敵】: paralyzed!";
@@ -4921,10 +4921,10 @@ public static class LocaleTextNames
 				text = "";
 				break;
 			case eLocaleLanguage.CN:
-				text = "数量 ×【Recoveryアイテム個数】×【★所持数】";
+				text = "数量 ×【回復アイテム個数】×【★所持数】";
 				break;
 			default:
-				text = "Owned × 【Recoveryアイテム個数】 × 【所持数 ★】";
+				text = "Owned × 【回復アイテム個数】 × 【★所持数】";
 				break;
 			}
 			break;
