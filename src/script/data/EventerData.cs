@@ -314,7 +314,7 @@ public class EventerData
             }
             if (Time.time - this.NowPlayAfterWait >= this.PlayAfterWaitTime)
             {
-                this.IsPlayEventWait = false;
+                this.IsPlayAfterWait = false;
             }
             else
             {
