@@ -208,7 +208,7 @@ public class TreasureController : NonPlayerController {
         {
             int now = 0, col = GetFlagValue, readID = 0;
             switch (GetFlag) {
-                case eTreasureGetFlag.Flag: now = 1; col = GEvent.Instance.CheckFlag(col) ? 1 : 0; break;
+                case eTreasureGetFlag.Flag: now = GEvent.Instance.CheckFlag(col) ? 1 : 0; col = 1; break;
                 case eTreasureGetFlag.Gold: now = orgData.UserGold; readID = 29; break;
                 case eTreasureGetFlag.Level: now = orgData.GetLevel(0); break;
                 case eTreasureGetFlag.Weapon: now = orgData.GetEquipATID(0); break;
