@@ -1,4 +1,4 @@
-// Unity engine stand-in: Component, Behaviour and MonoBehaviour (coroutines, Invoke); the engine calls their messages (see Engine.cs).
+// Unity engine stand-in: Component, Behaviour and MonoBehaviour (coroutines); the engine calls their messages (see Engine.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,7 +57,5 @@ namespace UnityEngine
 			return c;
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-
-		public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
 	}
 }

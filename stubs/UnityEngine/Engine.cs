@@ -1,5 +1,6 @@
 // Unity engine stand-in: the player loop. Messages in Unity's order (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy),
-// coroutines, Invoke, deferred Destroy, scene activation and Time, run one fixed step per frame. EngineHost is what the Player drives.
+// coroutines, messages from the Java side, deferred Destroy, scene activation and Time, run one fixed step per frame.
+// EngineHost is what the Player drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,7 +153,7 @@ namespace UnityEngine
 			s_Invokes.RemoveAll(i => i.target == b);
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 		internal static void Advance(Coroutine c)
 		{
 			if (c.m_Running) return;
@@ -193,7 +194,6 @@ namespace UnityEngine
 					Advance(c);
 				}
 		}
-		internal static void ScheduleInvoke(MonoBehaviour b, string method, float t) { s_Invokes.Add((b, method, Time.time + t, null)); }
 		internal static void ScheduleMessage(MonoBehaviour b, string method, object arg) { s_Invokes.Add((b, method, Time.time, arg)); }
 
 		// ---- the frame ----
