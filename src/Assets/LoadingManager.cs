@@ -257,19 +257,19 @@ public class LoadingManager : SingletonMonoBehaviour<LoadingManager> {
 			//設定された処理から、戻り値取得を開始
 			foreach( Func<IEnumerator<float>> m_action in action.GetInvocationList() )
 			{
-			var m_result = m_action.Invoke();
-			while( m_result.MoveNext() )
-			{
-				//１処理毎の戻り値
-				var m_time = m_result.Current;
-				//エラーチェック
-				if(m_time < 0)	m_time = 0;
+				var m_result = m_action.Invoke();
+				while( m_result.MoveNext() )
+				{
+					//１処理毎の戻り値
+					var m_time = m_result.Current;
+					//エラーチェック
+					if(m_time < 0)	m_time = 0;
 
-				//バーの１処理追加
-				if( IsLoadBarView )	BarFrontImage.sizeDelta = GetBarSize( ( NowProcCount + m_time ) / ProcCount );
+					//バーの１処理追加
+					if( IsLoadBarView )	BarFrontImage.sizeDelta = GetBarSize( ( NowProcCount + m_time ) / ProcCount );
 
-				yield return null;
-			}
+					yield return null;
+				}
 			}
 
 		}//アクション定義処理の終了判定
