@@ -135,18 +135,9 @@ public class BaseCamera : MonoBehaviour
 
 	public IEnumerator SetZoomFade(float _zoom, float _time, System.Action _action)
 	{
-		if(_time <= 0)
-		{
-			SetZoom(_zoom);
-			if(_action != null)
-			{
-				_action.Invoke();
-			}
-			yield break;
-		}
 		float m_endTime = Time.timeSinceLevelLoad + _time;
 		float m_prevZoom = this.Zoom;
-		while(Time.timeSinceLevelLoad <= m_endTime)
+		while(_time > 0 && Time.timeSinceLevelLoad <= m_endTime)
 		{
 			SetZoom(
 				Mathf.Lerp(
